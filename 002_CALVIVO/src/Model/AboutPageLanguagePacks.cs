@@ -1,0 +1,353 @@
+namespace CALVIVO.Model
+{
+    /// <summary>
+    /// Localized texts for the about and download-settings screens. Every setter raises
+    /// PropertyChanged only when the value actually changes, so bindings refresh once per real
+    /// edit.
+    /// </summary>
+    public class AboutPageLanguagePacks : LanguagePackBase
+    {
+        private string productNameText;
+        /// <summary>
+        /// 产品title
+        /// </summary>
+        public string ProductNameText
+        {
+            get { return productNameText; }
+            set
+            {
+                // Skipping equal values avoids redundant change events when a language pack is
+                // applied again with the same text.
+                if (productNameText != value)
+                {
+                    productNameText = value;
+                    // The event name must match the property name exactly, or bound controls will
+                    // not refresh.
+                    OnPropertyChanged("ProductNameText");
+                }
+            }
+        }
+
+        private string productVersionText;
+        /// <summary>
+        /// 产品版本号
+        /// </summary>
+        public string ProductVersionText
+        {
+            get { return productVersionText; }
+            set
+            {
+                if (productVersionText != value)
+                {
+                    productVersionText = value;
+                    OnPropertyChanged("ProductVersionText");
+                }
+            }
+        }
+
+        private string companyNamePartOne;
+        /// <summary>
+        /// 公司名称
+        /// </summary>
+        public string CompanyNamePartOne
+        {
+            get { return companyNamePartOne; }
+            set
+            {
+                if (companyNamePartOne != value)
+                {
+                    companyNamePartOne = value;
+                    OnPropertyChanged("CompanyNamePartOne");
+                }
+            }
+        }
+
+        private string companyNamePartTwo;
+        /// <summary>
+        /// 公司名称（第二部分）
+        /// </summary>
+        public string CompanyNamePartTwo
+        {
+            get { return companyNamePartTwo; }
+            set
+            {
+                if (companyNamePartTwo != value)
+                {
+                    companyNamePartTwo = value;
+                    OnPropertyChanged("CompanyNamePartTwo");
+                }
+            }
+        }
+
+        private string webSiteButtonText;
+        /// <summary>
+        /// 访问官方网站按钮
+        /// </summary>
+        public string WebSiteButtonText
+        {
+            get { return webSiteButtonText; }
+            set
+            {
+                if (webSiteButtonText != value)
+                {
+                    webSiteButtonText = value;
+                    OnPropertyChanged("WebSiteButtonText");
+                }
+            }
+        }
+
+        private string checkUpdate;
+        /// <summary>
+        /// 检查更新
+        /// </summary>
+        public string CheckUpdate
+        {
+            get { return checkUpdate; }
+            set
+            {
+                if (checkUpdate != value)
+                {
+                    checkUpdate = value;
+                    OnPropertyChanged("CheckUpdate");
+                }
+            }
+        }
+
+        private string checkingUpdate;
+        /// <summary>
+        /// 正在检查更新
+        /// </summary>
+        public string CheckingUpdate
+        {
+            get { return checkingUpdate; }
+            set
+            {
+                if (checkingUpdate != value)
+                {
+                    checkingUpdate = value;
+                    OnPropertyChanged("CheckingUpdate");
+                }
+            }
+        }
+
+        private string updateButtonText;
+        /// <summary>
+        /// 立即更新按钮
+        /// </summary>
+        public string UpdateButtonText
+        {
+            get { return updateButtonText; }
+            set
+            {
+                if (updateButtonText != value)
+                {
+                    updateButtonText = value;
+                    OnPropertyChanged("UpdateButtonText");
+                }
+            }
+        }
+
+        private string downloadingUpdateFile;
+        /// <summary>
+        /// 正在下载更新内容
+        /// </summary>
+        public string DownloadingUpdateFile
+        {
+            get { return downloadingUpdateFile; }
+            set
+            {
+                if (downloadingUpdateFile != value)
+                {
+                    downloadingUpdateFile = value;
+                    OnPropertyChanged("DownloadingUpdateFile");
+                }
+            }
+        }
+
+        private string update;
+        /// <summary>
+        /// 更新
+        /// </summary>
+        public string Update
+        {
+            get { return update; }
+            set
+            {
+                if (update != value)
+                {
+                    update = value;
+                    OnPropertyChanged("Update");
+                }
+            }
+        }
+
+        private string checkUpdateFailed;
+        /// <summary>
+        /// 检查更新失败
+        /// </summary>
+        public string CheckUpdateFailed
+        {
+            get { return checkUpdateFailed; }
+            set
+            {
+                if (checkUpdateFailed != value)
+                {
+                    checkUpdateFailed = value;
+                    OnPropertyChanged("CheckUpdateFailed");
+                }
+            }
+        }
+
+        private string manualButtonText;
+        /// <summary>
+        /// 使用手册按钮
+        /// </summary>
+        public string ManualButtonText
+        {
+            get { return manualButtonText; }
+            set
+            {
+                if (manualButtonText != value)
+                {
+                    manualButtonText = value;
+                    OnPropertyChanged("ManualButtonText");
+                }
+            }
+        }
+
+        private string versionText;
+        /// <summary>
+        /// 当前版本
+        /// </summary>
+        public string VersionText
+        {
+            get { return versionText; }
+            set
+            {
+                if (versionText != value)
+                {
+                    versionText = value;
+                    OnPropertyChanged("VersionText");
+                }
+            }
+        }
+
+        private string languageText;
+        /// <summary>
+        /// 语言
+        /// </summary>
+        public string LanguageText
+        {
+            get { return languageText; }
+            set
+            {
+                if (languageText != value)
+                {
+                    languageText = value;
+                    OnPropertyChanged("LanguageText");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The title of the download-path section shares this pack with the about texts, so both
+        /// screens switch language together.
+        /// </summary>
+        private string settingDownloadPathTitle;
+        /// <summary>
+        /// 设置下载共享存储路径
+        /// </summary>
+        public string SettingDownloadPathTitle
+        {
+            get { return settingDownloadPathTitle; }
+            set
+            {
+                if (settingDownloadPathTitle != value)
+                {
+                    settingDownloadPathTitle = value;
+                    OnPropertyChanged("SettingDownloadPathTitle");
+                }
+            }
+        }
+
+        private string webResourceDownloadPathText;
+        /// <summary>
+        /// 共享资源下载存储路径
+        /// </summary>
+        public string WebResourceDownloadPathText
+        {
+            get { return webResourceDownloadPathText; }
+            set
+            {
+                if (webResourceDownloadPathText != value)
+                {
+                    webResourceDownloadPathText = value;
+                    OnPropertyChanged("WebResourceDownloadPathText");
+                }
+            }
+
+        
+        }
+
+        private string cacheDownloadPathText;
+        /// <summary>
+        /// 缓存存储路径
+        /// </summary>
+        public string CacheDownloadPathText
+        {
+            get { return cacheDownloadPathText; }
+            set
+            {
+                if (cacheDownloadPathText != value)
+                {
+                    cacheDownloadPathText = value;
+                    OnPropertyChanged("CacheDownloadPathText");
+                }
+            }
+             
+        
+        }
+         
+
+        private string downloadSettingText;
+        /// <summary>
+        /// 设置
+        /// </summary>
+        public string DownloadSettingText
+        {
+            get { return downloadSettingText; }
+            set
+            {
+                if (downloadSettingText != value)
+                {
+                    downloadSettingText = value;
+                    OnPropertyChanged("DownloadSettingText");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Text shown when a chosen download path fails validation. It has no summary, but it
+        /// follows the same notify-on-change rule as the others.
+        /// </summary>
+        private string downloadPathError;
+
+        public string DownloadPathError
+        {
+            get { return downloadPathError; }
+            set {
+                if (downloadPathError != value)
+                {
+                    downloadPathError = value;
+                    // The string literal must stay in step with the property name if the property
+                    // is renamed.
+                    OnPropertyChanged("DownloadPathError");
+                }
+            }
+        }
+        
+
+
+
+    }
+}

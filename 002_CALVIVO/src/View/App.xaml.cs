@@ -1,0 +1,25 @@
+using System.Reflection.Emit;
+using System.Security;
+using System.Windows;
+using CALVIVO.Common;
+using CALVIVO.Controller;
+using CALVIVO.Manager;
+using CALVIVO.Model;
+using CALVIVO.Resources.DataSource;
+using CALVIVO.Resources.Language;
+using CALVIVO.ViewModel;
+[assembly: SecurityTransparent] 
+namespace CALVIVO.View
+{
+    /// <summary>
+    /// App.xaml 的交互逻辑
+    /// </summary>
+    public partial class App
+    {
+        public void test()
+        {
+            
+        }
+
+   }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using CALVIVO.View;
+
+namespace CALVIVO.View
+{
+	public class BaseChildWidnow : BaseWindow
+	{
+        public bool HasClose
+        {
+            get
+            {
+                return _hasClose;
+            }
+            set
+            {
+                _hasClose = value;               
+            }
+         }
+
+        public bool HasFoot
+        {
+            get
+            {
+                return _HasFoot;
+            }
+            set
+            {
+                _HasFoot = value;               
+            }
+        }
+        private bool _hasClose = true;
+        private bool _HasFoot = true;
+		public BaseChildWidnow()
+		{
+			InitializeStyle();
+			IsCanMove = false;
+		}
+
+		private void InitializeStyle()
+		{
+			this.Style = (Style)Application.Current.Resources["ChildWindowStyle"];
+			this.Loaded += BaseChildWidnow_Loaded;
+		}
+
+		private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+		{
+			base.ShowInTaskbar = false;
+			if (MainWindow.instance != null && this.Owner is MainWindow)
+			{
+                MainWindow.instance.SetOverburden(System.Windows.Visibility.Visible, null, false);
+			}
+            if (Template != null)
+            {
+                var bdFoot = this.Template.FindName("bdFoot", this) as Border;
+                if (bdFoot != null && !_HasFoot)
+                {
+                    bdFoot.Visibility = System.Windows.Visibility.Collapsed;
+                }
+                var btnClose = this.Template.FindName("btnClose", this) as Button;
+                if (btnClose != null)
+                {
+                    if(_hasClose)
+                     btnClose.PreviewMouseLeftButtonDown += (obj, eventArgs) =>
+                     {
+                         OnCloseButtonClicked(obj, null);
+                     };
+                    else btnClose.Visibility = System.Windows.Visibility.Collapsed;
+                }
+            }
+		}
+
+		protected virtual void OnCloseButtonClicked(object sender, RoutedEventArgs e)
+		{
+			this.Close();
+		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			base.OnClosed(e);
+            if (MainWindow.instance != null && this.Owner is MainWindow)
+            {
+                MainWindow.instance.SetOverburden(System.Windows.Visibility.Collapsed, null, false);
+            }
+			if (this.Owner != null)
+			{
+				this.Owner.Activate();
+			}
+		}
+
+	}
+}
