@@ -7,7 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows;
-using CALVIVO.LitJson;
+using LitJson;
 using CALVIVO.Model;
 using CALVIVO.View;
 
@@ -835,7 +835,7 @@ namespace CALVIVO.Common
                                 {
                                     if (msgId != "-1001")
                                     {
-                                        if (pType == CALVIVO.UpdateType.ProgramUpdate)
+                                        if (pType == CALVIVO.Common.UpdateType.ProgramUpdate)
                                         {
                                             if (AboutView.instance != null)
                                             {
@@ -859,7 +859,7 @@ namespace CALVIVO.Common
                         {
                             if (msgId != "-1001")
                             {
-                                if (pType == CALVIVO.UpdateType.ProgramUpdate)
+                                if (pType == CALVIVO.Common.UpdateType.ProgramUpdate)
                                 {
                                     if (AboutView.instance != null)
                                     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using CALVIVO.ZipTool.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using System.Windows;
 using System.IO;
 using System.Net;

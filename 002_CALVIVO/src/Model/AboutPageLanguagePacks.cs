@@ -5,7 +5,7 @@ namespace CALVIVO.Model
     /// PropertyChanged only when the value actually changes, so bindings refresh once per real
     /// edit.
     /// </summary>
-    public class AboutPageLanguagePacks : LanguagePackBase
+    public class AboutLanguagePacks : LanguagePackBase
     {
         private string productNameText;
         /// <summary>
@@ -349,5 +349,149 @@ namespace CALVIVO.Model
 
 
 
+    
+        /// <summary>
+        /// 程序更新标题
+        /// </summary>
+        private string _appUpdateTitle = string.Empty;
+
+        public string AppUpdateTitle
+        {
+            get { return _appUpdateTitle; }
+            set
+            {
+                if (_appUpdateTitle != value)
+                {
+                    _appUpdateTitle = value;
+                    OnPropertyChanged("AppUpdateTitle");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 更新消息标题
+        /// </summary>
+        private string _updateMessage = string.Empty;
+
+        public string UpdateMessage
+        {
+            get { return _updateMessage; }
+            set
+            {
+                if (_updateMessage != value)
+                {
+                    _updateMessage = value;
+                    OnPropertyChanged("UpdateMessage");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 正在下载
+        /// </summary>
+        private string _updateStatusOne = string.Empty;
+
+        public string UpdateStatusOne
+        {
+            get { return _updateStatusOne; }
+            set
+            {
+                if (_updateStatusOne != value)
+                {
+                    _updateStatusOne = value;
+                    OnPropertyChanged("UpdateStatusOne");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 下载失败
+        /// </summary>
+        private string _updateStatusTwo = string.Empty;
+
+        public string UpdateStatusTwo
+        {
+            get { return _updateStatusTwo; }
+            set
+            {
+                if (_updateStatusTwo != value)
+                {
+                    _updateStatusTwo = value;
+                    OnPropertyChanged("UpdateStatusTwo");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 正在解压
+        /// </summary>
+        private string _updateStatusThree = string.Empty;
+
+        public string UpdateStatusThree
+        {
+            get { return _updateStatusThree; }
+            set
+            {
+                if (_updateStatusThree != value)
+                {
+                    _updateStatusThree = value;
+                    OnPropertyChanged("UpdateStatusThree");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 解压失败
+        /// </summary>
+        private string _updateStatusFour = string.Empty;
+
+        public string UpdateStatusFour
+        {
+            get { return _updateStatusFour; }
+            set
+            {
+                if (_updateStatusFour != value)
+                {
+                    _updateStatusFour = value;
+                    OnPropertyChanged("UpdateStatusFour");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 解压完成
+        /// </summary>
+        private string _updateStatusFive = string.Empty;
+
+        public string UpdateStatusFive
+        {
+            get { return _updateStatusFive; }
+            set
+            {
+                if (_updateStatusFive != value)
+                {
+                    _updateStatusFive = value;
+                    OnPropertyChanged("UpdateStatusFive");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 安装失败
+        /// </summary>
+        private string _updateStatusSix = string.Empty;
+
+        public string UpdateStatusSix
+        {
+            get { return _updateStatusSix; }
+            set
+            {
+                if (_updateStatusSix != value)
+                {
+                    _updateStatusSix = value;
+                    OnPropertyChanged("UpdateStatusSix");
+                }
+            }
+        }
     }
 }

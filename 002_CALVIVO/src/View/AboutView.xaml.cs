@@ -4,12 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
-using CALVIVO.Business_Framework;
 using CALVIVO.Common;
-using CALVIVO.Manager;
 using CALVIVO.Model;
-using CALVIVO.Model.Json;
-using CALVIVO.Resources.DataSource;
 using Application = System.Windows.Application;
 
 namespace CALVIVO.View

@@ -2,12 +2,7 @@ using System.Reflection.Emit;
 using System.Security;
 using System.Windows;
 using CALVIVO.Common;
-using CALVIVO.Controller;
-using CALVIVO.Manager;
 using CALVIVO.Model;
-using CALVIVO.Resources.DataSource;
-using CALVIVO.Resources.Language;
-using CALVIVO.ViewModel;
 [assembly: SecurityTransparent] 
 namespace CALVIVO.View
 {

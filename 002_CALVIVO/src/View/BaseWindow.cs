@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CALVIVO.Business_Framework;
 
 namespace CALVIVO.View
 {

@@ -27,7 +27,7 @@ namespace CALVIVO.View
                 if (dev is DeviceMonitorDataModel)
                 {
                     var device_dis = (dev as DeviceMonitorDataModel);
-                    if (device_dis.deviceStatus == DeviceStatus.Connected)
+                    if (device_dis.deviceStatus == MonitorDeviceStatus.ValidMonitorDevice)
                     {
                         device_Monitor.Content = "DeviceView_MonitorIcon_Connected";
                         Session.MonitorDeviceStatus = MonitorDeviceStatus.ValidMonitorDevice;

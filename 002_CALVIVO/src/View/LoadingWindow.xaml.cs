@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CALVIVO.Common;
-using CALVIVO.LanguagePacks;
-using CALVIVO.LanguageTraditionPacks;
 using CALVIVO.Model;
 
 namespace CALVIVO.View

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using CALVIVO.Common;
-using CALVIVO.LanguagePacks;
 using CALVIVO.Model;
 
 namespace CALVIVO.View

@@ -29,7 +29,7 @@ namespace CALVIVO.View
                 {
                     // Applying the item's current status at once brings the buttons in line with a
                     // download that may already be running.
-                    ResourceItem_DownloadStatusChanged(this, new Common.DownloadStatusChangedEventArgs(value.ResourceStatu) { Identity = value.DataValue != null ?value.DataValue.resId : "" });
+                    ResourceItem_DownloadStatusChanged(this, new DownloadStatusChangedEventArgs(value.ResourceStatu) { Identity = value.DataValue != null ?value.DataValue.resId : "" });
                 }   
             }
             get { return resourceItem; }

@@ -7,7 +7,7 @@ using System.Windows.Input;
 using CALVIVO.Common;
 using CALVIVO.Model;
 using System.Threading;
-using CALVIVO.LitJson;
+using LitJson;
 using System.IO;
 
 namespace CALVIVO.View

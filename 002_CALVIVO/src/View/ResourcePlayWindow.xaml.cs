@@ -62,11 +62,11 @@ namespace CALVIVO.View
                 return;
             }
 
-            // Only the Normal status plays and records anything; any other value leaves the window
+            // Only the ValidMonitorDevice status plays and records anything; any other value leaves the window
             // open and does nothing.
             switch (Session.MonitorDeviceStatus)
             {
-                case MonitorDeviceStatus.Normal:
+                case MonitorDeviceStatus.ValidMonitorDevice:
                     if (!DataInterface.instance.RunPlay(resourceData))
                     {
                         MessageBoxCustom.Show(Session.CALVIVOLanguagePacks.PlayFailed, Session.trayLanguagePacks.MessageWindowTitle);

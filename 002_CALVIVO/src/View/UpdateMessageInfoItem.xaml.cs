@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CALVIVO.Common;
-using CALVIVO.LanguagePacks;
-using CALVIVO.LanguageTraditionPacks;
 using CALVIVO.Model;
 
 namespace CALVIVO.View

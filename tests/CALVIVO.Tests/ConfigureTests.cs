@@ -1,0 +1,30 @@
+using System.Threading;
+using System.Xml;
+using CALVIVO.Common;
+using Xunit;
+
+namespace CALVIVO.Tests
+{
+    public class ConfigureTests
+    {
+        [Fact]
+        public void KeepsSettingsAndWritesTheDefaultLanguageOnTheFirstRun()
+        {
+            // The first call creates the file with the current culture as the language.
+            Assert.Equal(Thread.CurrentThread.CurrentCulture.Name, Configure.ReadConfigData("Language"));
+
+            Configure.WriteConfigData("IsAutoLogin", "false");
+            Configure.WriteConfigData("IsAutoLogin", "true");
+            Configure.WriteConfigData("DownloadPath", "D:\\Resource");
+            Assert.Equal("true", Configure.ReadConfigData("IsAutoLogin"));
+            Assert.Equal("", Configure.ReadConfigData("IsMainWindowTopmost"));
+
+            // Every write is saved under the CALVIVO root, one element a key.
+            var saved = new XmlDocument();
+            saved.Load(TestHome.Find("CALVIVO.cfg"));
+            Assert.Equal("true", saved.SelectSingleNode("CALVIVO/IsAutoLogin").InnerText);
+            Assert.Single(saved.SelectNodes("CALVIVO/IsAutoLogin"));
+            Assert.Equal("D:\\Resource", saved.SelectSingleNode("CALVIVO/DownloadPath").InnerText);
+        }
+    }
+}
