@@ -369,7 +369,7 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
-        /// 更新消息标题
+        /// 有强制更新时取消更新的提示
         /// </summary>
         private string _updateMessage = string.Empty;
 

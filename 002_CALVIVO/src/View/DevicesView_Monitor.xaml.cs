@@ -403,5 +403,10 @@ namespace CALVIVO.View
         {
             DataInterface.instance.SetDeviceInfo(DataValue);
         }
+
+        private void btnResetDevice_Click(object sender, RoutedEventArgs e)
+        {
+            DataInterface.instance.ResetMonitorDevice();
+        }
     }
 }
