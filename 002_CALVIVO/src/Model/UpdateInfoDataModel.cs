@@ -8,21 +8,12 @@ namespace CALVIVO.Model
     /// </summary>
     public class UpdateInfoDataModel : ModelBase
     {
-        private UpdateType _updateType = UpdateType.None;
         /// <summary>
-        /// 更新类型
+        /// 更新类型，由产品Id得出（UpdateType 的值即产品Id）
         /// </summary>
         public UpdateType UpdateType
         {
-            get { return _updateType; }
-            set
-            {
-                if (_updateType != value)
-                {
-                    _updateType = value;
-                    OnPropertyChanged("UpdateType");
-                }
-            }
+            get { return (UpdateType)_productId; }
         }
 
         private int _productId;
