@@ -234,8 +234,8 @@ namespace CALVIVO.View
             {
                 txtResourceName.Text = !string.IsNullOrEmpty(resourceData.name) ? resourceData.name : Path.GetFileName(resourceData.downloadUrl);
 
-                // Thumbnails are handled only for files that exist locally; a missing video is
-                // passed to GetResourceDownloadUrl and is not played here.
+                // Thumbnails are handled only for files that exist locally; for a missing video the
+                // play address is asked for, and SetPlayInfo plays it when it arrives.
                 if (File.Exists(resourceData.downloadUrl))
                 {
                     if (!File.Exists(resourceData.picUrl))
@@ -275,7 +275,7 @@ namespace CALVIVO.View
                     }
                     else
                     {
-                        DataInterface.instance.GetResourceDownloadUrl(this.resourceData);
+                        DataInterface.instance.GetResourceDownloadUrl(this.resourceData, false);
                     }
                 }
                 
