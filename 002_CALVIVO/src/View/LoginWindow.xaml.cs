@@ -153,6 +153,8 @@ namespace CALVIVO.View
             LoadUserInfo();
             // The result does not come back from this call. It arrives later through LoginResult.
             DataInterface.instance.Login(userInfo);
+            // LoginResult stops the timer; without an answer it opens the main window after 10 s.
+            timer.Start();
         }
 
         /// <summary>
