@@ -26,9 +26,9 @@ namespace CALVIVO.View
             this.Topmost = Session.IsMainWindowTopmost;
 
             resourceView.ParentUI = calviVoView;
-            aboutView.BackButtonMouseLeftDown += (sender, e) => aboutView.Visibility = Visibility.Collapsed;
-            devicesView.BackButtonMouseLeftDown += (sender, e) => devicesView.Visibility = Visibility.Collapsed;
-            settingsView.BackButtonMouseLeftDown += (sender, e) => settingsView.Visibility = Visibility.Collapsed;
+            aboutView.BackButtonMouseLeftDown += (sender, e) => ShowPanel(aboutView, false);
+            devicesView.BackButtonMouseLeftDown += (sender, e) => ShowPanel(devicesView, false);
+            settingsView.BackButtonMouseLeftDown += (sender, e) => ShowPanel(settingsView, false);
             this.IsVisibleChanged += (sender, e) =>
             {
                 if (this.IsVisible)
@@ -111,15 +111,32 @@ namespace CALVIVO.View
                     break;
                 case NavigationItemType.MyDevices:
                     devicesView.GetDevices();
-                    devicesView.Visibility = Visibility.Visible;
+                    ShowPanel(devicesView, true);
                     break;
                 case NavigationItemType.MySetting:
-                    settingsView.Visibility = Visibility.Visible;
+                    ShowPanel(settingsView, true);
                     break;
                 case NavigationItemType.About:
-                    aboutView.Visibility = Visibility.Visible;
+                    ShowPanel(aboutView, true);
                     break;
             }
+        }
+
+        /// <summary>
+        /// 打开或关闭设备、设置、关于面板
+        /// </summary>
+        private void ShowPanel(BaseViewUserControl panel, bool isShow)
+        {
+            // 商城的网页浏览器总显示在其它元素之上，面板打开时先隐藏商城
+            if (isShow && calviVoView.Visibility == Visibility.Visible)
+            {
+                calviVoView.Visibility = Visibility.Hidden;
+            }
+            else if (!isShow && calviVoView.Visibility == Visibility.Hidden)
+            {
+                calviVoView.Visibility = Visibility.Visible;
+            }
+            panel.Visibility = isShow ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void btnMyResources_Click(object sender, RoutedEventArgs e)
