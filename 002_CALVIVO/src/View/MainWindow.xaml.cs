@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 using CALVIVO.Common;
 using CALVIVO.Model;
 
@@ -13,11 +12,6 @@ namespace CALVIVO.View
     public partial class MainWindow : BaseWindow
     {
         public static MainWindow instance { get; private set; }
-
-        /// <summary>
-        /// 是否已自动检测更新
-        /// </summary>
-        private bool isUpdateChecked = false;
 
         public MainWindow()
         {
@@ -77,11 +71,8 @@ namespace CALVIVO.View
             Button btnClose = this.Template.FindName("btnClose", this) as Button;
             btnClose.Click += (obj, eventArgs) => this.Close();
 
-            if (!isUpdateChecked)
-            {
-                isUpdateChecked = true;
-                Program.CheckUpdate();
-            }
+            // 窗口只加载一次，自动检测更新也只做一次
+            Program.CheckUpdate();
         }
 
         /// <summary>
