@@ -12,16 +12,11 @@ namespace CALVIVO
         /// <summary>
         /// 加载语言包：从 Language\{languageType}.xml 读取各语言包的文本，填入 Session 中的语言包（界面绑定的实例）
         /// </summary>
-        /// <param name="languageType">语言类型，如 en、zh-cn；没有该语言的文件时依次取其主语言（zh-tw -> zh）和英文</param>
+        /// <param name="languageType">语言类型，如 en、zh-cn；没有该语言的文件时取英文</param>
         public static void LoadLanguagePacks(string languageType)
         {
             languageType = languageType.ToLower();
             string strFilePath = GetLanguageFilePath(languageType);
-            if (!File.Exists(strFilePath))
-            {
-                languageType = languageType.Split('-')[0];
-                strFilePath = GetLanguageFilePath(languageType);
-            }
             if (!File.Exists(strFilePath))
             {
                 languageType = "en";

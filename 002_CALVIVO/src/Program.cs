@@ -86,7 +86,7 @@ namespace CALVIVO
             notifyIcon.ContextMenuStrip.Items.Add(Session.trayLanguagePacks.Exit, null, (sender, e) => Application.Current.Shutdown());
             notifyIcon.DoubleClick += (sender, e) =>
             {
-                Window window = MainWindow.instance != null && Session.LoginUserInfo != null ? (Window)MainWindow.instance : LoginWindow.instance;
+                Window window = LoginWindow.instance != null && LoginWindow.instance.IsLoaded ? (Window)LoginWindow.instance : MainWindow.instance;
                 if (window != null)
                 {
                     window.Show();

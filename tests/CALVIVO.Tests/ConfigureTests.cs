@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Threading;
 using System.Xml;
 using CALVIVO.Common;
@@ -11,7 +12,8 @@ namespace CALVIVO.Tests
         public void KeepsSettingsAndWritesTheDefaultLanguageOnTheFirstRun()
         {
             // The first call creates the file with the current culture as the language.
-            Assert.Equal(Thread.CurrentThread.CurrentCulture.Name, Configure.ReadConfigData("Language"));
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("zh-CN");
+            Assert.Equal("zh-CN", Configure.ReadConfigData("Language"));
 
             Configure.WriteConfigData("IsAutoLogin", "false");
             Configure.WriteConfigData("IsAutoLogin", "true");

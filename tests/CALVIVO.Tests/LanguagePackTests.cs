@@ -51,12 +51,10 @@ namespace CALVIVO.Tests
         }
 
         [Fact]
-        public void ALanguageWithoutTextsFallsBackToItsMainLanguageThenEnglish()
+        public void ALanguageWithoutTextsFallsBackToEnglish()
         {
             Program.LoadLanguagePacks("zh-CN");
             Assert.Equal("zh-cn", Session.Language);
-            Program.LoadLanguagePacks("en-GB");
-            Assert.Equal("en", Session.Language);
             Program.LoadLanguagePacks("fr-FR");
             Assert.Equal("en", Session.Language);
             Assert.Equal("User name", Session.loginLanguagePacks.UserName);

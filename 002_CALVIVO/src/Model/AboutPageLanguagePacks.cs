@@ -349,146 +349,137 @@ namespace CALVIVO.Model
 
 
 
-    
+        private string appUpdateTitle;
         /// <summary>
         /// 程序更新标题
         /// </summary>
-        private string _appUpdateTitle = string.Empty;
-
         public string AppUpdateTitle
         {
-            get { return _appUpdateTitle; }
+            get { return appUpdateTitle; }
             set
             {
-                if (_appUpdateTitle != value)
+                if (appUpdateTitle != value)
                 {
-                    _appUpdateTitle = value;
+                    appUpdateTitle = value;
                     OnPropertyChanged("AppUpdateTitle");
                 }
             }
         }
 
+        private string updateMessage;
         /// <summary>
         /// 有强制更新时取消更新的提示
         /// </summary>
-        private string _updateMessage = string.Empty;
-
         public string UpdateMessage
         {
-            get { return _updateMessage; }
+            get { return updateMessage; }
             set
             {
-                if (_updateMessage != value)
+                if (updateMessage != value)
                 {
-                    _updateMessage = value;
+                    updateMessage = value;
                     OnPropertyChanged("UpdateMessage");
                 }
             }
         }
 
+        private string updateStatusOne;
         /// <summary>
         /// 正在下载
         /// </summary>
-        private string _updateStatusOne = string.Empty;
-
         public string UpdateStatusOne
         {
-            get { return _updateStatusOne; }
+            get { return updateStatusOne; }
             set
             {
-                if (_updateStatusOne != value)
+                if (updateStatusOne != value)
                 {
-                    _updateStatusOne = value;
+                    updateStatusOne = value;
                     OnPropertyChanged("UpdateStatusOne");
                 }
             }
         }
 
+        private string updateStatusTwo;
         /// <summary>
         /// 下载失败
         /// </summary>
-        private string _updateStatusTwo = string.Empty;
-
         public string UpdateStatusTwo
         {
-            get { return _updateStatusTwo; }
+            get { return updateStatusTwo; }
             set
             {
-                if (_updateStatusTwo != value)
+                if (updateStatusTwo != value)
                 {
-                    _updateStatusTwo = value;
+                    updateStatusTwo = value;
                     OnPropertyChanged("UpdateStatusTwo");
                 }
             }
         }
 
+        private string updateStatusThree;
         /// <summary>
         /// 正在解压
         /// </summary>
-        private string _updateStatusThree = string.Empty;
-
         public string UpdateStatusThree
         {
-            get { return _updateStatusThree; }
+            get { return updateStatusThree; }
             set
             {
-                if (_updateStatusThree != value)
+                if (updateStatusThree != value)
                 {
-                    _updateStatusThree = value;
+                    updateStatusThree = value;
                     OnPropertyChanged("UpdateStatusThree");
                 }
             }
         }
 
+        private string updateStatusFour;
         /// <summary>
         /// 解压失败
         /// </summary>
-        private string _updateStatusFour = string.Empty;
-
         public string UpdateStatusFour
         {
-            get { return _updateStatusFour; }
+            get { return updateStatusFour; }
             set
             {
-                if (_updateStatusFour != value)
+                if (updateStatusFour != value)
                 {
-                    _updateStatusFour = value;
+                    updateStatusFour = value;
                     OnPropertyChanged("UpdateStatusFour");
                 }
             }
         }
 
+        private string updateStatusFive;
         /// <summary>
         /// 解压完成
         /// </summary>
-        private string _updateStatusFive = string.Empty;
-
         public string UpdateStatusFive
         {
-            get { return _updateStatusFive; }
+            get { return updateStatusFive; }
             set
             {
-                if (_updateStatusFive != value)
+                if (updateStatusFive != value)
                 {
-                    _updateStatusFive = value;
+                    updateStatusFive = value;
                     OnPropertyChanged("UpdateStatusFive");
                 }
             }
         }
 
+        private string updateStatusSix;
         /// <summary>
         /// 安装失败
         /// </summary>
-        private string _updateStatusSix = string.Empty;
-
         public string UpdateStatusSix
         {
-            get { return _updateStatusSix; }
+            get { return updateStatusSix; }
             set
             {
-                if (_updateStatusSix != value)
+                if (updateStatusSix != value)
                 {
-                    _updateStatusSix = value;
+                    updateStatusSix = value;
                     OnPropertyChanged("UpdateStatusSix");
                 }
             }

@@ -1,9 +1,7 @@
 using System.Reflection.Emit;
-using System.Security;
 using System.Windows;
 using CALVIVO.Common;
 using CALVIVO.Model;
-[assembly: SecurityTransparent] 
 namespace CALVIVO.View
 {
     /// <summary>

@@ -82,7 +82,7 @@ namespace CALVIVO.View
                     txt.Visibility = Visibility.Hidden;
                 }
 
-                if (IsAutoLogin && Session.IsAutoLogin)
+                if (IsAutoLogin && Session.IsAutoLogin && !string.IsNullOrEmpty(UserInfo.userId))
                 {
                     Login(UserInfo);
                 }

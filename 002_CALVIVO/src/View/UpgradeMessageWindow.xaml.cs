@@ -68,7 +68,7 @@ namespace CALVIVO.View
             {
                 listUpdateInfo.Add(updateInfo);
                 SetCheckUpdate(updateInfo);
-                if (updateInfo.upgrade == "3")
+                if (updateInfo.upgrade == "3" || (updateInfo.upgrade == "1" && Session.IsAutoInstallUpdate))
                 {
                     switch (updateInfo.UpdateType)
                     {
