@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using CALVIVO.Common;
 using LitJson;
 
 namespace evdeBexServer
@@ -33,6 +34,14 @@ namespace evdeBexServer
                 files[id + ".png"] = files[id + "_1.png"] = png;
                 files[file] = file.EndsWith(".zip") ? Zip(Program.Get(item, "resourceName")) : Encoding.ASCII.GetBytes("placeholder video");
             }
+            // Each update's package: a stand-in installer for the program, a stand-in firmware file for the headset
+            foreach (JsonData update in Program.Updates)
+            {
+                string version = Program.Get(update, "version");
+                files[Program.Get(update, "url").Substring(FileUrl("").Length)] = Program.Get(update, "productId") == ((int)UpdateType.ProgramUpdate).ToString()
+                    ? Package("setup.bat", "@echo off\r\necho Program update " + version + ": a stand-in installer, it installs nothing.\r\npause\r\n")
+                    : Package("firmware.bin", "Headset firmware " + version + " (stand-in)\r\n");
+            }
             TcpListener listener = new TcpListener(IPAddress.Loopback, 8420);
             listener.Start();
             new Thread(() =>
@@ -54,6 +63,17 @@ namespace evdeBexServer
                 Add(zip, "autoRun.json", Encoding.ASCII.GetBytes("{\"autoRun\":\"\\\\run.bat\",\"logo\":\"\\\\logo.png\",\"parameters\":\"\"}"));
                 Add(zip, "run.bat", Encoding.ASCII.GetBytes("@echo off\r\necho " + name + " (stand-in program)\r\npause\r\n"));
                 Add(zip, "logo.png", png);
+            }
+            return ms.ToArray();
+        }
+
+        // An update's package: one stand-in file
+        static byte[] Package(string name, string text)
+        {
+            MemoryStream ms = new MemoryStream();
+            using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
+            {
+                Add(zip, name, Encoding.ASCII.GetBytes(text));
             }
             return ms.ToArray();
         }
@@ -132,6 +152,11 @@ namespace evdeBexServer
                     byte[] headBytes = Encoding.ASCII.GetBytes(head);
                     s.Write(headBytes, 0, headBytes.Length);
                     s.Write(body, offset, body.Length - offset);
+                    if (path.StartsWith("/files/") && body.Length > offset)
+                    {
+                        // Every file response runs to the file's end
+                        Program.Downloaded(Web + path);
+                    }
                 }
             }
             catch (Exception ex)

@@ -6,6 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using CALVIVO.Common;
 using LitJson;
@@ -15,11 +16,14 @@ namespace evdeBexServer
     class Program
     {
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
-        public static JsonData Catalogue;
+        // The store's resources, and the newest version of each product the client checks for updates
+        public static JsonData Catalogue, Updates;
 
-        // The client's local resource records, kept in a file beside the exe
+        // The client's local resource records, kept in a file beside the exe with the updates installed here
         static readonly string recordsPath = Path.Combine(Dir, "localres.json");
         static readonly List<JsonData> records = new List<JsonData>();
+        // Installed version by productId: the program's once its package is downloaded whole, the headset's firmware once updated
+        static JsonData installed = JsonMapper.ToObject("{}");
         // Favourites: collectId, resourceId, collectionType
         static readonly List<string[]> favourites = new List<string[]>();
         static int lastCollectId;
@@ -31,13 +35,17 @@ namespace evdeBexServer
 
         static void Main()
         {
-            Catalogue = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Dir, "catalogue.json")));
+            JsonData catalogue = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Dir, "catalogue.json")));
+            Catalogue = catalogue["resources"];
+            Updates = catalogue["updates"];
             if (File.Exists(recordsPath))
             {
-                foreach (JsonData record in JsonMapper.ToObject(File.ReadAllText(recordsPath)))
+                JsonData saved = JsonMapper.ToObject(File.ReadAllText(recordsPath));
+                foreach (JsonData record in saved["records"])
                 {
                     records.Add(record);
                 }
+                installed = saved["installed"];
             }
             Portal.Start();
             TcpListener listener = new TcpListener(IPAddress.Loopback, 9400);
@@ -245,7 +253,8 @@ namespace evdeBexServer
                     info["deviceName"] = "Stand-in Headset";
                     info["DeviceSN"] = "SN-0000-0001";
                     info["USBStatus"] = info["MonitorStatus"] = "Connected";
-                    info["FirmwareVersion"] = "1.0.0";
+                    string firmware = Get(installed, ((int)UpdateType.MonitorFirmwareUpdate).ToString());
+                    info["FirmwareVersion"] = firmware != "" ? firmware : "1.0.0";
                     info["Resolution"] = "2560x1440";
                     info["Frequency"] = "60Hz";
                     info["UpdateType"] = ((int)UpdateType.MonitorFirmwareUpdate).ToString();
@@ -259,15 +268,30 @@ namespace evdeBexServer
                     r["list"] = NewArray();
                     break;
                 case PacketType.CHECK_UPDATE:
-                    // No newer version of anything
+                    // For each item, the catalogue's entry when it is newer than the version asked about and the one installed here
                     r["items"] = NewArray();
+                    foreach (JsonData asked in m["items"])
+                    {
+                        foreach (JsonData update in Updates)
+                        {
+                            string version = Get(update, "version");
+                            if (Get(update, "productId") == Get(asked, "productId") && Get(update, "sellersId") == Get(asked, "sellersId")
+                                && Newer(version, Get(asked, "version")) && Newer(version, Get(installed, Get(update, "productId"))))
+                            {
+                                r["items"].Add(update);
+                            }
+                        }
+                    }
                     r["original"] = m;
+                    break;
+                case PacketType.START_UPDATE:
+                    // The stand-in headset takes the offered firmware
+                    Install(((int)UpdateType.MonitorFirmwareUpdate).ToString(), null);
                     break;
                 case PacketType.LOGOUT:
                 case PacketType.RUN_MIRROR:
                 case PacketType.CLOSE_MIRROR:
                 case PacketType.SET_DEVICE:
-                case PacketType.START_UPDATE:
                     break;
                 default:
                     r["status"] = "0";
@@ -307,9 +331,48 @@ namespace evdeBexServer
 
         static void SaveRecords()
         {
-            JsonData all = NewArray();
+            JsonData all = NewArray(), saved = new JsonData();
             records.ForEach(rec => all.Add(rec));
-            File.WriteAllText(recordsPath, all.ToJson());
+            saved["records"] = all;
+            saved["installed"] = installed;
+            File.WriteAllText(recordsPath, saved.ToJson());
+        }
+
+        // The portal sent the last byte of the file at url: a program update counts as installed
+        public static void Downloaded(string url)
+        {
+            lock (sync)
+            {
+                Install(((int)UpdateType.ProgramUpdate).ToString(), url);
+            }
+        }
+
+        // Records the catalogue's version of productId (the one whose package is at url, when given) as installed
+        static void Install(string productId, string url)
+        {
+            foreach (JsonData update in Updates)
+            {
+                if (Get(update, "productId") == productId && (url == null || Get(update, "url") == url))
+                {
+                    installed[productId] = update["version"];
+                    SaveRecords();
+                }
+            }
+        }
+
+        // Whether version a is newer than b: their numbers compared in turn, any prefix such as "V" aside
+        static bool Newer(string a, string b)
+        {
+            MatchCollection x = Regex.Matches(a, @"\d+"), y = Regex.Matches(b, @"\d+");
+            for (int i = 0; i < Math.Max(x.Count, y.Count); i++)
+            {
+                long p = i < x.Count ? long.Parse(x[i].Value) : 0, q = i < y.Count ? long.Parse(y[i].Value) : 0;
+                if (p != q)
+                {
+                    return p > q;
+                }
+            }
+            return false;
         }
 
         // The started program ended by itself: tell the client
