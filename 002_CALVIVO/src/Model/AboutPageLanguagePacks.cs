@@ -484,5 +484,56 @@ namespace CALVIVO.Model
                 }
             }
         }
+
+        private string fAQButtonText;
+        /// <summary>
+        /// 常见问题
+        /// </summary>
+        public string FAQButtonText
+        {
+            get { return fAQButtonText; }
+            set
+            {
+                if (fAQButtonText != value)
+                {
+                    fAQButtonText = value;
+                    OnPropertyChanged("FAQButtonText");
+                }
+            }
+        }
+
+        private string showDetails;
+        /// <summary>
+        /// 显示更新说明
+        /// </summary>
+        public string ShowDetails
+        {
+            get { return showDetails; }
+            set
+            {
+                if (showDetails != value)
+                {
+                    showDetails = value;
+                    OnPropertyChanged("ShowDetails");
+                }
+            }
+        }
+
+        private string hideDetails;
+        /// <summary>
+        /// 隐藏更新说明
+        /// </summary>
+        public string HideDetails
+        {
+            get { return hideDetails; }
+            set
+            {
+                if (hideDetails != value)
+                {
+                    hideDetails = value;
+                    OnPropertyChanged("HideDetails");
+                }
+            }
+        }
     }
 }
