@@ -1099,6 +1099,27 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
+        /// 资源详情按钮
+        /// </summary>
+        private string _resourceDetails = string.Empty;
+
+        /// <summary>
+        /// 获取和设置资源详情按钮
+        /// </summary>
+        public string ResourceDetails
+        {
+            get { return _resourceDetails; }
+            set
+            {
+                if (_resourceDetails != value)
+                {
+                    _resourceDetails = value;
+                    OnPropertyChanged("ResourceDetails");
+                }
+            }
+        }
+
+        /// <summary>
         /// 资源已需要更新
         /// </summary>
         private string _resourceUpdate = string.Empty;
@@ -1138,6 +1159,27 @@ namespace CALVIVO.Model
                 {
                     _favorate = value;
                     OnPropertyChanged("Favorate");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 已收藏
+        /// </summary>
+        private string _favorated = string.Empty;
+
+        /// <summary>
+        /// 获取和设置已收藏
+        /// </summary>
+        public string Favorated
+        {
+            get { return _favorated; }
+            set
+            {
+                if (_favorated != value)
+                {
+                    _favorated = value;
+                    OnPropertyChanged("Favorated");
                 }
             }
         }
@@ -1979,6 +2021,92 @@ namespace CALVIVO.Model
                 {
                     _dropResourceTip = value;
                     OnPropertyChanged("DropResourceTip");
+                }
+            }
+        }
+        #endregion
+
+        #region 翻页
+        /// <summary>
+        /// 首页
+        /// </summary>
+        private string _firstPage = string.Empty;
+
+        /// <summary>
+        /// 获取和设置首页
+        /// </summary>
+        public string FirstPage
+        {
+            get { return _firstPage; }
+            set
+            {
+                if (_firstPage != value)
+                {
+                    _firstPage = value;
+                    OnPropertyChanged("FirstPage");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 上一页
+        /// </summary>
+        private string _previousPage = string.Empty;
+
+        /// <summary>
+        /// 获取和设置上一页
+        /// </summary>
+        public string PreviousPage
+        {
+            get { return _previousPage; }
+            set
+            {
+                if (_previousPage != value)
+                {
+                    _previousPage = value;
+                    OnPropertyChanged("PreviousPage");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 下一页
+        /// </summary>
+        private string _nextPage = string.Empty;
+
+        /// <summary>
+        /// 获取和设置下一页
+        /// </summary>
+        public string NextPage
+        {
+            get { return _nextPage; }
+            set
+            {
+                if (_nextPage != value)
+                {
+                    _nextPage = value;
+                    OnPropertyChanged("NextPage");
+                }
+            }
+        }
+
+        /// <summary>
+        /// 尾页
+        /// </summary>
+        private string _endPage = string.Empty;
+
+        /// <summary>
+        /// 获取和设置尾页
+        /// </summary>
+        public string EndPage
+        {
+            get { return _endPage; }
+            set
+            {
+                if (_endPage != value)
+                {
+                    _endPage = value;
+                    OnPropertyChanged("EndPage");
                 }
             }
         }
