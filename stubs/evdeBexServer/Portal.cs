@@ -34,13 +34,14 @@ namespace evdeBexServer
                 files[id + ".png"] = files[id + "_1.png"] = png;
                 files[file] = file.EndsWith(".zip") ? Zip(Program.Get(item, "resourceName")) : Encoding.ASCII.GetBytes("placeholder video");
             }
-            // Each update's package: a stand-in installer for the program, a stand-in firmware file for the headset
+            // Each update's package on the portal: a stand-in installer for the program, a stand-in firmware file for the headset
             foreach (JsonData update in Program.Updates)
             {
-                string version = Program.Get(update, "version");
-                files[Program.Get(update, "url").Substring(FileUrl("").Length)] = Program.Get(update, "productId") == ((int)UpdateType.ProgramUpdate).ToString()
-                    ? Package("setup.bat", "@echo off\r\necho Program update " + version + ": a stand-in installer, it installs nothing.\r\npause\r\n")
-                    : Package("firmware.bin", "Headset firmware " + version + " (stand-in)\r\n");
+                string version = Program.Get(update, "version"), file = Program.Get(update, "file");
+                update["url"] = FileUrl(file);
+                files[file] = Program.Get(update, "productId") == ((int)UpdateType.ProgramUpdate).ToString()
+                    ? Package(("setup.bat", Encoding.ASCII.GetBytes("@echo off\r\necho Program update " + version + ": a stand-in installer, it installs nothing.\r\npause\r\n")))
+                    : Package(("firmware.bin", Encoding.ASCII.GetBytes("Headset firmware " + version + " (stand-in)\r\n")));
             }
             TcpListener listener = new TcpListener(IPAddress.Loopback, 8420);
             listener.Start();
@@ -57,33 +58,26 @@ namespace evdeBexServer
         // A program as the client installs it: autoRun.json names the file to run
         static byte[] Zip(string name)
         {
-            MemoryStream ms = new MemoryStream();
-            using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
-            {
-                Add(zip, "autoRun.json", Encoding.ASCII.GetBytes("{\"autoRun\":\"\\\\run.bat\",\"logo\":\"\\\\logo.png\",\"parameters\":\"\"}"));
-                Add(zip, "run.bat", Encoding.ASCII.GetBytes("@echo off\r\necho " + name + " (stand-in program)\r\npause\r\n"));
-                Add(zip, "logo.png", png);
-            }
-            return ms.ToArray();
+            return Package(("autoRun.json", Encoding.ASCII.GetBytes("{\"autoRun\":\"\\\\run.bat\",\"logo\":\"\\\\logo.png\",\"parameters\":\"\"}")),
+                ("run.bat", Encoding.ASCII.GetBytes("@echo off\r\necho " + name + " (stand-in program)\r\npause\r\n")),
+                ("logo.png", png));
         }
 
-        // An update's package: one stand-in file
-        static byte[] Package(string name, string text)
+        // A zip of the given files
+        static byte[] Package(params (string name, byte[] data)[] entries)
         {
             MemoryStream ms = new MemoryStream();
             using (ZipArchive zip = new ZipArchive(ms, ZipArchiveMode.Create, true))
             {
-                Add(zip, name, Encoding.ASCII.GetBytes(text));
+                foreach (var entry in entries)
+                {
+                    using (Stream s = zip.CreateEntry(entry.name).Open())
+                    {
+                        s.Write(entry.data, 0, entry.data.Length);
+                    }
+                }
             }
             return ms.ToArray();
-        }
-
-        static void Add(ZipArchive zip, string name, byte[] data)
-        {
-            using (Stream s = zip.CreateEntry(name).Open())
-            {
-                s.Write(data, 0, data.Length);
-            }
         }
 
         // One GET per connection; "Range: bytes=N-" gets 206 with the rest of the file
