@@ -1,4 +1,6 @@
 using System.Globalization;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Xml;
 using CALVIVO.Common;
@@ -16,7 +18,7 @@ namespace CALVIVO.Tests
             Assert.Equal("zh-CN", Configure.ReadConfigData("Language"));
 
             Configure.WriteConfigData("IsAutoLogin", "false");
-            Configure.WriteConfigData("IsAutoLogin", "true");
+            Assert.True(Configure.WriteConfigData("IsAutoLogin", "true"));
             Configure.WriteConfigData("DownloadPath", "D:\\Resource");
             Assert.Equal("true", Configure.ReadConfigData("IsAutoLogin"));
             Assert.Equal("", Configure.ReadConfigData("IsMainWindowTopmost"));
@@ -27,6 +29,16 @@ namespace CALVIVO.Tests
             Assert.Equal("true", saved.SelectSingleNode("CALVIVO/IsAutoLogin").InnerText);
             Assert.Single(saved.SelectNodes("CALVIVO/IsAutoLogin"));
             Assert.Equal("D:\\Resource", saved.SelectSingleNode("CALVIVO/DownloadPath").InnerText);
+
+            // A file that fails to load (as on a later start) is neither written over nor forgotten.
+            string text = File.ReadAllText(TestHome.Find("CALVIVO.cfg"));
+            typeof(Configure).GetField("cfgDocument", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            File.WriteAllText(TestHome.Find("CALVIVO.cfg"), "<CALVIVO>");
+            Assert.Equal("", Configure.ReadConfigData("IsAutoLogin"));
+            Assert.False(Configure.WriteConfigData("IsAutoLogin", "false"));
+            Assert.Equal("<CALVIVO>", File.ReadAllText(TestHome.Find("CALVIVO.cfg")));
+            File.WriteAllText(TestHome.Find("CALVIVO.cfg"), text);
+            Assert.Equal("true", Configure.ReadConfigData("IsAutoLogin"));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using CALVIVO.Common;
 using CALVIVO.Model;
 using Xunit;
@@ -31,6 +33,15 @@ namespace CALVIVO.Tests
             // Only a record whose every attribute matches is found and removed.
             Assert.False(XMLDocumentHelper.DeleteXmlNode("VideoResource", new Dictionary<string, string>() { { "resId", "8" }, { "name", "other" } }));
             Assert.True(XMLDocumentHelper.DeleteXmlNode("VideoResource", new Dictionary<string, string>() { { "resId", "8" } }));
+            Assert.Single(XMLDocumentHelper.GetXmlNodeChildsByName<ResourceDataModel>("LastPlay"));
+
+            // A data file that fails to load (as on a later start) is neither written over nor forgotten.
+            string text = File.ReadAllText(TestHome.Find("ResourceData.db"));
+            typeof(XMLDocumentHelper).GetField("xmlDoc", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            File.WriteAllText(TestHome.Find("ResourceData.db"), "<ResourceInfo>");
+            Assert.False(XMLDocumentHelper.DeleteXmlNode("AppResource", new Dictionary<string, string>() { { "resId", "7" } }));
+            Assert.Equal("<ResourceInfo>", File.ReadAllText(TestHome.Find("ResourceData.db")));
+            File.WriteAllText(TestHome.Find("ResourceData.db"), text);
             Assert.Single(XMLDocumentHelper.GetXmlNodeChildsByName<ResourceDataModel>("LastPlay"));
         }
     }

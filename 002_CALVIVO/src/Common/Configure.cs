@@ -22,11 +22,13 @@ namespace CALVIVO.Common
         {
             if(File.Exists(cfgFilePath))
             {
-                cfgDocument = new XmlDocument();
+                XmlDocument document = new XmlDocument();
                 // A null resolver stops external entities and DTDs from being fetched when the
                 // file loads.
-                cfgDocument.XmlResolver = null;
-                cfgDocument.Load(cfgFilePath);
+                document.XmlResolver = null;
+                // Cached only once it has loaded, so a file that fails to load is read again next time.
+                document.Load(cfgFilePath);
+                cfgDocument = document;
             }
             else
             {
@@ -151,6 +153,7 @@ namespace CALVIVO.Common
                 }
 
                 SaveXmlDocument();
+                result = true;
             }
             catch(Exception)
             {

@@ -18,7 +18,7 @@ namespace CALVIVO.Common
 
 
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString")]
-        private static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        private static extern int WritePrivateProfileString(string section, string key, string val, string filePath);
 
         [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
         private static extern int GetPrivateProfileString(string section, string key, string def, StringBuilder retVal, int size, string filePath);
@@ -32,6 +32,7 @@ namespace CALVIVO.Common
         {
             if(!File.Exists(iniFilePath))
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(iniFilePath));
                 StreamWriter sw = File.CreateText(iniFilePath);
                 sw.WriteLine(string.Format("[{0}]", iniName));
 

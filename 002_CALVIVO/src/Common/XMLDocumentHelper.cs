@@ -30,11 +30,13 @@ namespace CALVIVO.Common
             if (File.Exists(xmlFilePath))
             {
                 // 加载XML文档
-                xmlDoc = new XmlDocument();
+                XmlDocument document = new XmlDocument();
                 // With no resolver, external DTDs and entities in the file are not fetched during
                 // Load.
-                xmlDoc.XmlResolver = null;
-                xmlDoc.Load(xmlFilePath);
+                document.XmlResolver = null;
+                // Kept only once it has loaded, so a file that fails to load is never written over.
+                document.Load(xmlFilePath);
+                xmlDoc = document;
             }
             else
             {
@@ -69,12 +71,13 @@ namespace CALVIVO.Common
             {
                 // FileMode.Open needs the file to exist, which CreateOrLoadXmlFile ensures;
                 // truncating to zero first stops a shorter document leaving old bytes at the end.
-                var fsWrite = File.Open(xmlFilePath, FileMode.Open);
-                fsWrite.SetLength(0);
-                xmlDoc.Save(fsWrite);
-                fsWrite.Flush();
-                fsWrite.Close();
-                fsWrite.Dispose();
+                using (var fsWrite = File.Open(xmlFilePath, FileMode.Open))
+                {
+                    fsWrite.SetLength(0);
+                    xmlDoc.Save(fsWrite);
+                    fsWrite.Flush();
+                    fsWrite.Close();
+                }
             }
         }
 
