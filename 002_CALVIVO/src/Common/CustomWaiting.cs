@@ -13,10 +13,15 @@ namespace CALVIVO.Common
             get { return _current; }
             set
             {
+                // The last wait's watchdog ends with it, so it cannot end a later wait.
+                if (timer != null)
+                {
+                    timer.Dispose();
+                }
                 _current = value;
-                // A watchdog closes the window once the tick counter passes 20, with ticks about
-                // one second apart starting at once, so after roughly 21 seconds; the timer itself
-                // is never disposed here.
+                // A watchdog ends the wait once the tick counter passes 20, with ticks about
+                // one second apart starting at once, so after roughly 21 seconds: the watcher
+                // thread then closes the window on the window's own thread.
                 if (value == WaitingStatu.Wating)
                 {
                     Waiting();
@@ -24,7 +29,7 @@ namespace CALVIVO.Common
                     timer = new Timer(new TimerCallback((obj) => {
                         if (intSecond > 20)
                         {
-                            CloseCurrentThread();
+                            _current = WaitingStatu.None;
                         }
                         intSecond++;
                     }), null, 0, 1000);
@@ -102,9 +107,9 @@ namespace CALVIVO.Common
                     }
                     CurrentFrm.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        if (thread != null)
+                        if (CurrentThread != null)
                         {
-                            thread.Abort();
+                            CurrentThread.Abort();
                         }
                         if (CurrentFrm != null)
                         {
@@ -127,8 +132,8 @@ namespace CALVIVO.Common
                 (owner as BaseWindow).IsCanMove = false;
             CurrentFrm.Closed += Frm_Closed;
             CurrentThread.Start();
-            CurrentFrm.Show();
             CurrentFrm.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            CurrentFrm.Show();
         }
         private static void CloseCurrentThread()
         {
@@ -149,11 +154,14 @@ namespace CALVIVO.Common
             }
         }
         /// <summary>
-        /// Shared by both window kinds, so the stored callback runs on whichever close comes first.
+        /// Shared by both window kinds: the stored callback runs once, when its own window closes,
+        /// and the owner that the status window made fixed can be dragged again.
         /// </summary>
         private static void Frm_Closed(object sender, EventArgs e)
         {
-            if (closeCallback != null)
+            if (sender == CurrentFrm && owner is BaseWindow)
+                (owner as BaseWindow).IsCanMove = true;
+            if (sender == frm && closeCallback != null)
                 closeCallback.Invoke();
         }
         public static void SetProgress(string strProgress)

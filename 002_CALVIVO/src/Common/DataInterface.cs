@@ -358,7 +358,7 @@ namespace CALVIVO.Common
                         if (status == "1")
                         {
                             string url = Convert.ToString(jsonData["packet_message"]["homepage"]);                            
-                            if (url.IndexOf("http://") != 0)
+                            if (url.IndexOf("http://") != 0 && url.IndexOf("https://") != 0)
                             {
                                 url = string.Format("http://{0}", url);
                             }
@@ -446,7 +446,7 @@ namespace CALVIVO.Common
                         if (status == "1")
                         {
                             string url = Convert.ToString(jsonData["packet_message"]["orderPage"]);
-                            if (url.IndexOf("http://") != 0)
+                            if (url.IndexOf("http://") != 0 && url.IndexOf("https://") != 0)
                             {
                                 url = string.Format("http://{0}", url);
                             }
@@ -522,7 +522,7 @@ namespace CALVIVO.Common
                         if (status == "1")//请求资源搜索完成 返回资源搜索URL
                         {
                             string url = Convert.ToString(jsonData["packet_message"]["searchPage"]);
-                            if (url.IndexOf("http://") != 0)
+                            if (url.IndexOf("http://") != 0 && url.IndexOf("https://") != 0)
                             {
                                 url = string.Format("http://{0}", url);
                             }
@@ -622,9 +622,11 @@ namespace CALVIVO.Common
                         }
                         break;
                     case PacketType.CLOSE_APP://退出APP
-                        // The play window is closed without a null check, so this handler relies
-                        // on it existing when CLOSE_APP arrives.
-                        ResourcePlayWindow.instance.Close();
+                        // A disconnected headset sends CLOSE_APP even when no play window was opened.
+                        if (ResourcePlayWindow.instance != null)
+                        {
+                            ResourcePlayWindow.instance.Close();
+                        }
                         if (ResourceDetail.instance != null)
                         {
                             ResourceDetail.instance.LoadResourcePrice();

@@ -58,7 +58,7 @@ namespace CALVIVO.Common
                 {
                     // The bytes are copied into memory, so the bitmap reads from its own buffer
                     // rather than from the file stream, which is closed when the using block ends.
-                    using (FileStream fsReadStream = File.Open(strFilePath, FileMode.Open))
+                    using (FileStream fsReadStream = File.Open(strFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         MemoryStream msReadStream = new MemoryStream();
                         fsReadStream.CopyTo(msReadStream);
@@ -72,6 +72,8 @@ namespace CALVIVO.Common
             catch (Exception ex)
             {
                 Log.WriteOperationLog("生成 BitmapImage 异常:" + ex.Message, ex, MessageType.None);
+                // A bitmap that failed to decode is not handed on.
+                bimage = null;
             }
             return bimage;
         }
