@@ -73,7 +73,11 @@ namespace GalvaNo.Trackers.RALNOTRATracker
                 // The caller allocates the four output floats, and the native call fills them.
                 float[] quat = new float[4];
 
-                RALNOTRA_GetData(pInputs, quat);
+                // A failed read (no headset) leaves the last rotation as it was.
+                if (!RALNOTRA_GetData(pInputs, quat))
+                {
+                    return;
+                }
 
                 Console.WriteLine(quat[0]);
 
