@@ -76,6 +76,18 @@ namespace CALVIVO.Common
         /// 正在下载中的文件存储路径
         /// </summary>
         private string strDownloadFilePath = "";
+        /// <summary>
+        /// 正在下载中的文件名
+        /// </summary>
+        private string strDownloadName = "";
+        /// <summary>
+        /// 下载完成后是否需要解压缩
+        /// </summary>
+        private bool isDownloadNeedUnzip = true;
+        /// <summary>
+        /// 解压缩完成后是否需要删除安装包
+        /// </summary>
+        private bool isDownloadDeleteFile = true;
 
         /// <summary>
         /// 停止下载
@@ -100,7 +112,7 @@ namespace CALVIVO.Common
                 // Free space on the target drive, minus the bytes already reserved by running
                 // downloads, must stay above 3 GiB (3L << 30 = 3,221,225,472 bytes). For example,
                 // 10 GiB free with 5 GiB reserved leaves 5 GiB, which passes.
-                if ((GetBaseDiskFreeSize(Path.GetPathRoot(strPath)) - Session.DownloadFileTotalSize) > (3L << 30))
+                if ((GetBaseDiskFreeSize(Path.GetPathRoot(Path.GetFullPath(strPath))) - Session.DownloadFileTotalSize) > (3L << 30))
                 {
                     strMessage = "";
                     result = true;
@@ -137,8 +149,8 @@ namespace CALVIVO.Common
             {
 
                 #region 存储正在下载的文件URL和本地路径
-                // Stores the address and folder so StartDownload can call this method again with
-                // the same arguments. Both are reset to empty once a call runs to the end.
+                // Stores the arguments so StartDownload can call this method again with the same
+                // ones. The address and folder are reset to empty once a call runs to the end.
                 if (strDownloadAddress != address)
                 {
                     strDownloadAddress = address;
@@ -148,6 +160,9 @@ namespace CALVIVO.Common
                 {
                     strDownloadFilePath = filePath;
                 }
+                strDownloadName = fileName;
+                isDownloadNeedUnzip = needUnzip;
+                isDownloadDeleteFile = isDeleteDownloadFile;
                 #endregion
 
                 // Removing the query string keeps the file name and extension derived from the
@@ -159,6 +174,7 @@ namespace CALVIVO.Common
                 }
                 long FileTotalSize = 0;//文件大小
                 long DownloadSize = 0;//已下载的文件大小
+                long ReservedSize = 0;//已计入全局变量的文件大小
                 FileStream fileStream = null;//写文件流
                 Timer timer = null;
 
@@ -227,13 +243,23 @@ namespace CALVIVO.Common
                         try
                         {
                             response = (HttpWebResponse)request.GetResponse();
+                            // A server that ignores the range sends the whole file again, so the
+                            // partial bytes are dropped rather than kept in front of it.
+                            if (response.StatusCode != HttpStatusCode.PartialContent)
+                            {
+                                fileStream.SetLength(0);
+                                DownloadSize = 0;
+                            }
                             //目标文件大小
-                            FileTotalSize = fileStream.Length + response.ContentLength;
+                            // A missing length (-1, e.g. chunked) adds nothing here; the total is
+                            // then set once the stream has ended.
+                            FileTotalSize = fileStream.Length + Math.Max(response.ContentLength, 0);
                             #region 添加当前文件到全局变量
                             // Reserves this file's size in the shared running total that
                             // CheckDiskCanUse subtracts, so checks made during this download take
                             // it into account. The finally block subtracts the same value.
                             Session.DownloadFileTotalSize += FileTotalSize;
+                            ReservedSize = FileTotalSize;
                             #endregion
                             if (DownloadGetFileInfo != null)
                             {
@@ -269,17 +295,19 @@ namespace CALVIVO.Common
                                 Log.WriteOperationLog("下载失败:" + Ex.Message, Ex, MessageType.None);
                             }
                             catch { }
+                            // The failure is reported once; the finally block releases the stream.
+                            return false;
                             #endregion
                         }
 
                         //读取磁盘剩余空间
-                        long remainingDiskSize = GetBaseDiskFreeSize(Path.GetPathRoot(strDirectory));
+                        long remainingDiskSize = GetBaseDiskFreeSize(Path.GetPathRoot(Path.GetFullPath(strDirectory)));
 
                         if (response != null)
                         {
-                            // When free space is not larger than the remaining length, the method
-                            // returns false without raising a failure event. The finally block
-                            // still releases the reservation and the stream.
+                            // When free space is not larger than the remaining length, the response
+                            // is closed and the method reports a failure and returns false. The
+                            // finally block still releases the reservation and the stream.
                             if (remainingDiskSize > response.ContentLength)
                             {
                                 using (responseStream = response.GetResponseStream())
@@ -363,6 +391,12 @@ namespace CALVIVO.Common
                                             #endregion
                                         }
 
+                                        // Without a content length the total is only known now.
+                                        if (response.ContentLength < 0)
+                                        {
+                                            FileTotalSize = DownloadSize;
+                                        }
+
                                         // Stops the periodic reports before the final one, so a
                                         // late tick cannot arrive after the final report.
                                         timer.Change(-1, -1);
@@ -405,6 +439,17 @@ namespace CALVIVO.Common
                             }
                             else
                             {
+                                response.Close();
+                                if (DownloadFailed != null)
+                                {
+                                    int Progress = 0;
+                                    if (FileTotalSize > 0)
+                                    {
+                                        Progress = (int)((DownloadSize * 100) / FileTotalSize);
+                                    }
+                                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                        DownloadFailed(this, new DownloadFailedEventArgs(Session.CALVIVOLanguagePacks.InsufficientDiskSpace, Progress))));
+                                }
                                 return false;
                             }
                         }
@@ -431,16 +476,16 @@ namespace CALVIVO.Common
                                 if (DownloadFailed != null)
                                 {
                                     int Progress = 0;
-                                    if (fileStream != null)
+                                    if (DownloadSize > 0)
                                     {
                                         if (FileTotalSize > 0)
                                         {
-                                            Progress = (int)((fileStream.Length * 100) / FileTotalSize);
+                                            Progress = (int)((DownloadSize * 100) / FileTotalSize);
                                         }
                                     }
                                     // The failure raised for a short download has an empty
-                                    // message. Its progress stays 0 because the stream has already
-                                    // been set to null.
+                                    // message. Its progress counts the bytes received, since the
+                                    // stream has already been set to null.
                                     Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                                         DownloadFailed(this, new DownloadFailedEventArgs("", Progress))));
                                 }
@@ -508,8 +553,8 @@ namespace CALVIVO.Common
                 {
                     #region 文件大小记录
                     // Releases the reservation made after the response arrived. If no response was
-                    // received, FileTotalSize is still 0 and nothing is subtracted.
-                    Session.DownloadFileTotalSize -= FileTotalSize;
+                    // received, or the file already existed, nothing was reserved or subtracted.
+                    Session.DownloadFileTotalSize -= ReservedSize;
                     #endregion
 
                     #region 时间控件
@@ -543,8 +588,11 @@ namespace CALVIVO.Common
         {
             if (!File.Exists(strZipFileFullPath))
             {
-                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-                UnZipFailed(this, new UnZipFailedEventArgs("文件不存在", 0))));
+                if (UnZipFailed != null)
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    UnZipFailed(this, new UnZipFailedEventArgs("文件不存在", 0))));
+                }
                 return;
             }
             double zipFileLength = 0;
@@ -590,7 +638,8 @@ namespace CALVIVO.Common
                     #endregion
 
                     #region 使用ZipInputStream读取压缩文件解码
-                    using (ZipInputStream stream = new ZipInputStream(File.Open(strZipFileFullPath, FileMode.Open)))
+                    // Opened with delete sharing, so the archive can be deleted below while it is still open.
+                    using (ZipInputStream stream = new ZipInputStream(File.Open(strZipFileFullPath, FileMode.Open, FileAccess.Read, FileShare.Read | FileShare.Delete)))
                     {
                         zipFileLength = new FileInfo(strZipFileFullPath).Length;
 
@@ -640,10 +689,10 @@ namespace CALVIVO.Common
                                         }
                                         catch (Exception)
                                         {
-                                            // A read error ends the current entry as if it had
-                                            // reached its end, and the loop moves on to the next
-                                            // entry.
-                                            size = 0;
+                                            // A read error (damaged or truncated archive) ends
+                                            // the whole unpack through the failure handler below,
+                                            // so the archive is neither reported done nor deleted.
+                                            throw;
                                         }
                                         if (size <= 0)
                                         {
@@ -756,9 +805,9 @@ namespace CALVIVO.Common
         /// </summary>
         public void StartDownload()
         {
-            // Resumes with the last stored address and folder and always unpacks afterwards. Once
-            // a download has completed, both values are empty.
-            DownloadFileToWebUrl(strDownloadAddress, strDownloadFilePath, true);
+            // Resumes with the last stored arguments, so the temp file of a custom name is found
+            // again. Once a download has completed, the address and folder are empty.
+            DownloadFileToWebUrl(strDownloadAddress, strDownloadFilePath, isDownloadNeedUnzip, strDownloadName, isDownloadDeleteFile);
         }
 
         /// <summary>
@@ -856,15 +905,15 @@ namespace CALVIVO.Common
         /// <returns>返回磁盘剩余空间，找不到磁盘时返回0</returns>
         private long GetBaseDiskFreeSize(string strDeviceName)
         {
-            // Returns 0 when no drive name matches exactly, for example with a network path. The
-            // caller then treats the disk as full.
+            // Returns 0 when no drive name matches, for example with a network path. The caller
+            // then treats the disk as full.
             long remainingDiskSize = 0;
             DriveInfo[] allDrives = DriveInfo.GetDrives();
             foreach (DriveInfo d in allDrives)
             {
                 // Drive names have the form "C:\", which matches what Path.GetPathRoot returns for
-                // a local path. The comparison is ordinal and case-sensitive.
-                if (d.Name == strDeviceName)
+                // a local path. The comparison ignores case, so "c:\" matches too.
+                if (string.Equals(d.Name, strDeviceName, StringComparison.OrdinalIgnoreCase))
                 {
                     remainingDiskSize = d.TotalFreeSpace;
                     break;

@@ -66,7 +66,7 @@ namespace CALVIVO.Common
             DriveInfo[] drives = DriveInfo.GetDrives();
             foreach (DriveInfo drive in drives)
             {
-                if (drive.Name == strDeviceName)
+                if (string.Equals(drive.Name, strDeviceName, System.StringComparison.OrdinalIgnoreCase))
                 {
                     result = drive.TotalFreeSpace;
                     break;
@@ -88,7 +88,7 @@ namespace CALVIVO.Common
             bool result = false;
             if (Path.IsPathRooted(strPath))
             {
-                if (GetBaseDiskFreeSize(Path.GetPathRoot(strPath)) > 3081)
+                if (GetBaseDiskFreeSize(Path.GetPathRoot(Path.GetFullPath(strPath))) > 3081)
                 {
                     strMessage = string.Empty;
                     result = true;
