@@ -9,6 +9,7 @@ using System.Diagnostics;
 using CALVIVO.Model;
 using CALVIVO.Common;
 using System.IO;
+using System.Security.Cryptography;
 using System.Threading;
 
 
@@ -100,18 +101,24 @@ namespace CALVIVO.View
             string filePath = string.Format("{0}cachedata", Session.CachePath);
             if (File.Exists(filePath))
             {
-                // FileMode.Open throws if the file disappears between the Exists check and this
-                // line. Errors from Deserialize are not caught here either.
-                using (FileStream fileStream = new FileStream(filePath, FileMode.Open))
+                // A file that cannot be read, decrypted for this Windows user (an old unencrypted
+                // or damaged one) or deserialized counts as no cache: userInfo stays null.
+                try
                 {
-                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binFormat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    // The binder limits the types the formatter may create to this assembly's
-                    // types, primitives, string, DateTime and decimal. Any other type in the file
-                    // makes Deserialize throw.
-                    binFormat.Binder = new UserInfoBinder();
-                    // "as" yields null when the file holds some other allowed type, which callers
-                    // treat as having no cached user.
-                    userInfo = binFormat.Deserialize(fileStream) as UserInfoDataModel;//反序列化
+                    using (MemoryStream memoryStream = new MemoryStream(ProtectedData.Unprotect(File.ReadAllBytes(filePath), null, DataProtectionScope.CurrentUser)))
+                    {
+                        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binFormat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                        // The binder limits the types the formatter may create to this assembly's
+                        // types, primitives, string, DateTime and decimal. Any other type in the file
+                        // makes Deserialize throw.
+                        binFormat.Binder = new UserInfoBinder();
+                        // "as" yields null when the file holds some other allowed type, which callers
+                        // treat as having no cached user.
+                        userInfo = binFormat.Deserialize(memoryStream) as UserInfoDataModel;//反序列化
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
 
@@ -194,12 +201,17 @@ namespace CALVIVO.View
             // A null userInfo means forget the cache: the file is deleted rather than written.
             if (userInfo != null)
             {
-                // OpenOrCreate does not truncate, so a shorter payload leaves old trailing bytes
-                // after the serialized object.
+                // OpenOrCreate (Create fails on the hidden file) does not truncate, so the length is
+                // set to the new content; old trailing bytes would spoil decryption.
                 using (FileStream fileStream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite))
                 {
                     System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binFormat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                    binFormat.Serialize(fileStream, userInfo);//序列化对象
+                    MemoryStream memoryStream = new MemoryStream();
+                    binFormat.Serialize(memoryStream, userInfo);//序列化对象
+                    // The user, password included, is stored encrypted for the current Windows user.
+                    byte[] data = ProtectedData.Protect(memoryStream.ToArray(), null, DataProtectionScope.CurrentUser);
+                    fileStream.Write(data, 0, data.Length);
+                    fileStream.SetLength(data.Length);
                     fileStream.Close();
                     // The attribute is set after Close; the file must exist before it can be
                     // hidden.
