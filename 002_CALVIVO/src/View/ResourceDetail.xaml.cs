@@ -127,6 +127,17 @@ namespace CALVIVO.View
 
                 string picUrl = resourceDetail.DataValue.coverImgUrl;
 
+                // The previous item's handlers are removed before the new item is set, so they
+                // neither pile up nor keep this page on the old item.
+                if (null != resourceDetail.ResourceItem)
+                {
+                    resourceDetail.ResourceItem.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(resourceDetail.ResourceItem_DownloadProgressChanged);
+                    resourceDetail.ResourceItem.DownloadFailed -= new DownloadFailedEventHandler(resourceDetail.ResourceItem_DownloadFailed);
+                    resourceDetail.ResourceItem.UnZipProgressChanged -= new UnZipProgressChangedEventHandler(resourceDetail.ResourceItem_UnZipProgressChanged);
+                    resourceDetail.ResourceItem.UnZipFailed -= new UnZipFailedEventHandler(resourceDetail.ResourceItem_UnZipFailed);
+                    resourceDetail.ResourceItem.UnZipCompleted -= new UnZipCompletedEventHandler(resourceDetail.ResourceItem_UnZipCompleted);
+                    resourceDetail.ResourceItem.DownloadStatusChanged -= new ResourceItem.DownloadStatusChangedEventHandler(resourceDetail.ResourceItem_DownloadStatusChanged);
+                }
                 // The list view's own ResourceItem is reused when it has one, so download state
                 // and progress stay shared between the list and this page.
                 ResourceItem resourceItem = ResourceView.instance.GetResourceItem(resourceDetail.DataValue.resourceId);
@@ -162,7 +173,7 @@ namespace CALVIVO.View
                     resourceDetail.resourceItem.DataValue.comments = resourceDetail.DataValue.insideVersion;
                 }
 
-                // Handlers are added here each time data is set.
+                // Handlers are added here each time data is set, to the item now shown.
                 resourceDetail.ResourceItem.DownloadProgressChanged += new DownloadProgressChangedEventHandler(resourceDetail.ResourceItem_DownloadProgressChanged);
                 resourceDetail.ResourceItem.DownloadFailed += new DownloadFailedEventHandler(resourceDetail.ResourceItem_DownloadFailed);
                 resourceDetail.ResourceItem.UnZipProgressChanged += new UnZipProgressChangedEventHandler(resourceDetail.ResourceItem_UnZipProgressChanged);
@@ -204,11 +215,10 @@ namespace CALVIVO.View
                                         if(resourceDetail.lstResouceImages.SelectedIndex == webResource.imageList.Count - lstCount)
                                             resourceDetail.lstResouceImages_SelectionChanged(null, null); 
                                     }));
-                                    // lstCount drops only after a successful download, so an image
-                                    // whose download fails is tried again before the loop moves
-                                    // on.
-                                    lstCount--;
                                 }
+                                // lstCount drops whether or not the download succeeds, so an
+                                // image that fails is skipped, not tried again for ever.
+                                lstCount--;
                             }
                             else
                             {
@@ -447,8 +457,10 @@ namespace CALVIVO.View
                         try
                         {
                             bool IsFreeLimit = false;
-                            DateTime FreeLimitStartDateTime = Convert.ToDateTime(resourcePrice.freeLimitStartTime);
-                            DateTime FreeLimitEndDateTime = Convert.ToDateTime(resourcePrice.freeLimitEndTime);
+                            // An empty start or end time gives no free period (now is never
+                            // after MaxValue nor before MinValue), so the price is shown.
+                            DateTime FreeLimitStartDateTime = string.IsNullOrEmpty(resourcePrice.freeLimitStartTime) ? DateTime.MaxValue : Convert.ToDateTime(resourcePrice.freeLimitStartTime);
+                            DateTime FreeLimitEndDateTime = string.IsNullOrEmpty(resourcePrice.freeLimitEndTime) ? DateTime.MinValue : Convert.ToDateTime(resourcePrice.freeLimitEndTime);
                             // Time-limited free needs all three: free copies left, and the current
                             // time strictly between start and end.
                             if (Convert.ToInt32(resourcePrice.surplusFreeNumbers) > 0 && DateTime.Now > FreeLimitStartDateTime && DateTime.Now < FreeLimitEndDateTime)
@@ -500,8 +512,10 @@ namespace CALVIVO.View
                                 bool IsDiscount = false;
                                 try
                                 {
-                                    DateTime DiscountStartDateTime = Convert.ToDateTime(resourcePrice.discountStartTime);
-                                    DateTime DiscountEndDateTime = Convert.ToDateTime(resourcePrice.discountEndTime);
+                                    // An empty time is not converted; the empty check below
+                                    // makes the discount open-ended.
+                                    DateTime DiscountStartDateTime = string.IsNullOrEmpty(resourcePrice.discountStartTime) ? DateTime.MinValue : Convert.ToDateTime(resourcePrice.discountStartTime);
+                                    DateTime DiscountEndDateTime = string.IsNullOrEmpty(resourcePrice.discountEndTime) ? DateTime.MaxValue : Convert.ToDateTime(resourcePrice.discountEndTime);
                                     if (resourcePrice.sellingPrice > 0)
                                     {
                                         // A discount needs a selling price above zero, and either
