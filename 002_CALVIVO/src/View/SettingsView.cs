@@ -40,8 +40,12 @@ namespace CALVIVO.View
         private void InitData()
         {
             // Reads the HKCU Run entry, and "NoValue" stands in when the entry is absent.
-            // OpenSubKey returns null if the Run key itself is missing, and then this line throws.
-            string autoRun = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true).GetValue("CALVIVOClient", "NoValue").ToString();
+            // OpenSubKey returns null if the Run key itself is missing, and then GetValue throws.
+            string autoRun;
+            using (RegistryKey runKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
+            {
+                autoRun = runKey.GetValue("CALVIVOClient", "NoValue").ToString();
+            }
             string assemblyAddress = System.Windows.Forms.Application.ExecutablePath;// 执行文件的地址
             // Auto-run counts as on only when the Run entry points at this executable, ignoring
             // case. An entry left by a copy in another folder shows as off.
@@ -147,13 +151,19 @@ namespace CALVIVO.View
         {
             // Stores the current executable path, so the check in InitData matches after the
             // program moves only if this is toggled again.
-            Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true).SetValue("CALVIVOClient", System.Windows.Forms.Application.ExecutablePath, RegistryValueKind.String); // 在指定项中创建名为 "CALVIVOClient" 字符串值
+            using (RegistryKey runKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
+            {
+                runKey.SetValue("CALVIVOClient", System.Windows.Forms.Application.ExecutablePath, RegistryValueKind.String); // 在指定项中创建名为 "CALVIVOClient" 字符串值
+            }
         }
 
         private void chkAutoRun_Unchecked(object sender, RoutedEventArgs e)
         {
             // Passing false means no exception is thrown when the value is already absent.
-            Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true).DeleteValue("CALVIVOClient", false); // 删除指定项中名为 "CALVIVOClient" 的值
+            using (RegistryKey runKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true))
+            {
+                runKey.DeleteValue("CALVIVOClient", false); // 删除指定项中名为 "CALVIVOClient" 的值
+            }
         }
 
 
