@@ -18,6 +18,8 @@ namespace CALVIVO.View
         public static UpgradeMessageWindow instance { get; private set; }
         private ObservableCollection<UpdateInfoDataModel> listUpdateInfo = new ObservableCollection<UpdateInfoDataModel>();
         private int updateCount = 0;
+        // Install handlers of the firmware items being updated, in the order their downloads start.
+        private Queue<DevicesView_Monitor.FirmwareInstallCompleteEventHandle> waitingInstalls = new Queue<DevicesView_Monitor.FirmwareInstallCompleteEventHandle>();
 
         public UpgradeMessageWindow()
         {
@@ -159,6 +161,12 @@ namespace CALVIVO.View
         {
             UpgradeMessageWindow.instance = null;
             this.listUpdateInfo.Clear();
+            // The listening install handler is taken off the long-lived device view.
+            if (waitingInstalls.Count > 0)
+            {
+                DevicesView_Monitor.instance.FirmwareInstallCompleted -= waitingInstalls.Peek();
+                waitingInstalls.Clear();
+            }
         }
 
         private void btnUpdate_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -176,10 +184,12 @@ namespace CALVIVO.View
                 this.Close();
             }
 
+            // Only firmware installs are counted, since only their end is reported; the program
+            // update ends by exiting the program.
             foreach (var item in lstUpdateList.Items)
             {
                 UpdateMessageInfoItem tempItem = item as UpdateMessageInfoItem;
-                if (tempItem != null && tempItem.IsNeedUpdate)
+                if (tempItem != null && tempItem.IsNeedUpdate && tempItem.DataValue != null && tempItem.DataValue.UpdateType != CALVIVO.Common.UpdateType.ProgramUpdate)
                 {
                     updateCount++;
                 }
@@ -242,8 +252,15 @@ namespace CALVIVO.View
                                 {
                                     tempItem.SetDownloadStatus(Session.aboutLanguagePacks.UpdateStatusFive, "");
                                 };
-                                DevicesView_Monitor.instance.FirmwareInstallCompleted += delegate(bool success)
+                                // The install event does not say which item finished, so only the
+                                // first waiting item listens, and hands the event on to the next.
+                                waitingInstalls.Enqueue(delegate(bool success)
                                 {
+                                    DevicesView_Monitor.instance.FirmwareInstallCompleted -= waitingInstalls.Dequeue();
+                                    if (waitingInstalls.Count > 0)
+                                    {
+                                        DevicesView_Monitor.instance.FirmwareInstallCompleted += waitingInstalls.Peek();
+                                    }
                                     updateCount--;
                                     if (updateCount == 0)
                                     {
@@ -263,7 +280,11 @@ namespace CALVIVO.View
                                     {
                                         tempItem.SetDownloadStatus(Session.aboutLanguagePacks.UpdateStatusSix, "");
                                     }
-                                };
+                                });
+                                if (waitingInstalls.Count == 1)
+                                {
+                                    DevicesView_Monitor.instance.FirmwareInstallCompleted += waitingInstalls.Peek();
+                                }
                                 DevicesView_Monitor.instance.StartDownload();
                                 break;
                         }
