@@ -151,8 +151,10 @@ namespace CALVIVO.View
                          }
                          System.Environment.Exit(-1);
                      }
-                     catch
+                     catch (Exception ex)
                      {
+                         Log.WriteOperationLog(ex.Message, ex);
+                         MessageBoxCustom.Show(Window.GetWindow(this), Session.aboutLanguagePacks.UpdateStatusSix, Session.trayLanguagePacks.MessageWindowTitle);
                      }
                  };
 

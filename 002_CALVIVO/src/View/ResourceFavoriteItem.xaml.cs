@@ -48,11 +48,12 @@ namespace CALVIVO.View
             InitializeComponent();
 
             // Polls every 300 ms until the icon brush is frozen. GetResourceBackground is expected
-            // to return a frozen brush once the image is ready, and the timer then stops.
+            // to return a frozen brush once the image is ready, and the timer then stops. It runs
+            // only while the item is shown, so a removed item is not kept alive.
             timer.Interval = 300;
             timer.Tick += new EventHandler(Timer_Tick);
-            timer.Enabled = true;
-            timer.Start();
+            Loaded += (s, e) => timer.Start();
+            Unloaded += (s, e) => timer.Stop();
         }
 
         /// <summary>

@@ -402,7 +402,7 @@ namespace CALVIVO.View
                 cpbx.Percentage = 0;
             }
 
-            // Exceptions are swallowed here without logging. Videos need no unpacking: the
+            // Exceptions here are logged. Videos need no unpacking: the
             // downloaded file is recorded as installed directly. Apps wait for the unzip events.
             try
             {
@@ -468,9 +468,9 @@ namespace CALVIVO.View
                     ResourceStatu = ResourceStatu.DownloadFinished;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Log.WriteOperationLog(ex.Message, ex, MessageType.None);
             }
         }
 

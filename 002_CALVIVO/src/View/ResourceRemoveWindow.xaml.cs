@@ -66,9 +66,8 @@ namespace CALVIVO.View
         private string ChangeFileSizeUnit(long fileByteLength)
         {
             string strSize = "";
-            // This is integer division before converting to double, so sizes below 1024 bytes show
-            // 0.00KB and fractions of a KB are dropped.
-            double resSize = fileByteLength / 1024;
+            // Divided as a double, so sizes below 1024 bytes and fractions of a KB are kept.
+            double resSize = fileByteLength / 1024.0;
             // Values are compared with > 1024, so exactly 1024 KB is still shown as "1024.00KB";
             // 3,221,225,472 bytes gives "3.00GB".
             if (resSize > 1024)

@@ -66,10 +66,8 @@ namespace CALVIVO.View
         /// </summary>
         public ResourceItem GetResourceItem(string resId)
         {
-            // Only the downloading list's result is returned; the installed-list lookup is called,
-            // but its result is discarded.
-            installFinishView.GetResourceItem(resId);
-            var result = downloadingView.GetResourceItem(resId);
+            // The downloading list's item is preferred; otherwise the installed list's is returned.
+            var result = downloadingView.GetResourceItem(resId) ?? installFinishView.GetResourceItem(resId);
             return result;
         }
 
@@ -126,8 +124,8 @@ namespace CALVIVO.View
                         else if (Session.VideoResourceFileType.Contains(extern_)) resType = ResourceType.Video;
                         #endregion
 
-                        // Files of any other extension are ignored silently, and any exception
-                        // while reading the drop is swallowed as well.
+                        // Files of any other extension are ignored silently. Any exception while
+                        // reading the drop is logged.
                         if(resType!=ResourceType.Any)
                         {
                             var customDlg = new ResourceSettingWindow(resType,filePaths[0]);
@@ -137,8 +135,9 @@ namespace CALVIVO.View
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.WriteOperationLog(ex.Message, ex);
             }
         }
 

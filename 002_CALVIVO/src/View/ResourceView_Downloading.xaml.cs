@@ -194,11 +194,10 @@ namespace CALVIVO.View
                         if (this.AddStartDownloading(strResourceId, resourceItem))
                         {
                             bReload = true;
-                            // The item moved from waiting to running keeps the same total, so
-                            // bReload is cleared. The current page is not rebuilt in this case.
+                            // The item moved from waiting to running keeps the same total, but the
+                            // page is still rebuilt, as running items are listed first.
                             if (this.dicDownloadWaiting.ContainsKey(strResourceId))
                             {
-                                bReload = false;
                                 this.dicDownloadWaiting.Remove(strResourceId);
                             }
                         }

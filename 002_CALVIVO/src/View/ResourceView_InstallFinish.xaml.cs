@@ -53,10 +53,15 @@ namespace CALVIVO.View
 
         /// <summary>
         /// Shows one page from the given type's dictionary. Out-of-range indices on a partial last
-        /// page land in the empty catch and are skipped.
+        /// page land in the empty catch and are skipped. The hidden tab's type is not shown, as
+        /// the list is shared by both tabs.
         /// </summary>
         private void LoadData(ResourceType resourceType)
         {
+            if (resourceType != this.currentResourceType)
+            {
+                return;
+            }
             while (this.lstInstallFinish.Items.Count > 0)
             {
                 this.lstInstallFinish.Items.RemoveAt(0);
@@ -195,8 +200,8 @@ namespace CALVIVO.View
         //移除一个资源条目
         public void RemoveResourceItem(string strResourceId)
         {
-            // The app dictionary is checked first. The type's page is reloaded even when it is not
-            // the visible tab.
+            // The app dictionary is checked first. The type's pager is recounted, but its page is
+            // shown only when it is the visible tab.
             if (this.dicInstallFinish_App.ContainsKey(strResourceId))
             {
                 this.dicInstallFinish_App.Remove(strResourceId);

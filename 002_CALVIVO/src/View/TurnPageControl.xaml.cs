@@ -30,6 +30,15 @@ namespace CALVIVO.View
                     || value == 1)
                 {
                     ReLoadPageChangeControl(value);
+                    // The reload shows page 1 in slot one, so a current page still within the new
+                    // total is turned to again. For example, on page 4 when the total drops from
+                    // 10 to 8, the slots show 3, 4, 5 with 4 selected.
+                    if (currentPageIndex > 1
+                        && currentPageIndex <= value)
+                    {
+                        totalPage = value;
+                        TurnPageToIndex(currentPageIndex);
+                    }
                 }
                 totalPage = value;
                 // Pulls the current page back when the new total is smaller. For example, on page
@@ -93,8 +102,8 @@ namespace CALVIVO.View
                     btnNextPage.IsEnabled = true;
                     lstItemOne.Visibility = System.Windows.Visibility.Visible;
                     lstItemTwo.Visibility = System.Windows.Visibility.Visible;
-                    // A reload always puts the selection back on slot one, showing "1", but
-                    // currentPageIndex is not reset here.
+                    // A reload always puts the selection back on slot one, showing "1". The
+                    // TotalPage setter then turns back to the current page.
                     lstItemOne.IsSelected = true;
                     lstItemOne.Content = "1";
                     lstItemTwo.Content = "2";
