@@ -8,7 +8,7 @@ namespace CALVIVO.View
     /// <summary>
     /// LoadingWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class LoadingWindow : BaseChildWidnow
+    public partial class LoadingWindow : BaseChildWindow
     {
         /// <summary>
         /// 拥有者
@@ -37,7 +37,7 @@ namespace CALVIVO.View
         /// <summary>
         /// 加载窗口
         /// </summary>
-        private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+        private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             this.Owner = owner;
             if (owner != null)

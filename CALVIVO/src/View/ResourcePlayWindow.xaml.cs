@@ -15,7 +15,7 @@ namespace CALVIVO.View
     /// <summary>
     /// ResourcePlayWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class ResourcePlayWindow : BaseChildWidnow
+    public partial class ResourcePlayWindow : BaseChildWindow
     {
         // 增加以下两个函数
         [DllImport("user32.dll", EntryPoint = "SetCursorPos")]
@@ -224,7 +224,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+        private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             
             //不在任务栏显示该窗口,解决影响最后一次查看文件的问题（LevelDB）
@@ -306,7 +306,7 @@ namespace CALVIVO.View
             DataInterface.instance.ClosePlay();
         }
 
-        private void BaseChildWidnow_Closed(object sender, EventArgs e)
+        private void BaseChildWindow_Closed(object sender, EventArgs e)
         {
             // Refreshes the resource list so the new LastPlay entry is shown.
             if (ResourceView.instance != null)

@@ -13,7 +13,7 @@ namespace CALVIVO.View
     /// <summary>
     /// ResourceRemoveWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class ResourceRemoveWindow : BaseChildWidnow
+    public partial class ResourceRemoveWindow : BaseChildWindow
     {
         private ResourceDataModel resourceData;
 
@@ -101,7 +101,7 @@ namespace CALVIVO.View
         
         #region 窗口事件
 
-        private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+        private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             if (resourceData != null)
             {

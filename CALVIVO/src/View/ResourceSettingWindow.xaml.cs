@@ -8,7 +8,7 @@ namespace CALVIVO.View
     /// <summary>
     /// ResourceSettingWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class ResourceSettingWindow : BaseChildWidnow
+    public partial class ResourceSettingWindow : BaseChildWindow
     {
         #region 属性
         private ResourceType resourceType;
@@ -45,7 +45,7 @@ namespace CALVIVO.View
         /// </summary>
         private CALVIVO.Model.ResourceDataModel resourceData = new CALVIVO.Model.ResourceDataModel();
 
-        private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+        private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrEmpty(strFilePath))
             {

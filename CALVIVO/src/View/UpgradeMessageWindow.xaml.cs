@@ -13,7 +13,7 @@ namespace CALVIVO.View
     /// <summary>
     /// UpgradeMessageWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class UpgradeMessageWindow : BaseChildWidnow
+    public partial class UpgradeMessageWindow : BaseChildWindow
     {
         public static UpgradeMessageWindow instance { get; private set; }
         private ObservableCollection<UpdateInfoDataModel> listUpdateInfo = new ObservableCollection<UpdateInfoDataModel>();
@@ -157,7 +157,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void BaseChildWidnow_Closed(object sender, EventArgs e)
+        private void BaseChildWindow_Closed(object sender, EventArgs e)
         {
             UpgradeMessageWindow.instance = null;
             this.listUpdateInfo.Clear();

@@ -10,7 +10,7 @@ namespace CALVIVO.View
     /// <summary>
     /// 更新的时候所展示的新功能窗口
     /// </summary>
-    public partial class UpdateInfoChildWindow : BaseChildWidnow
+    public partial class UpdateInfoChildWindow : BaseChildWindow
     {
         private Model.UpdateInfoDataModel updateInfo;
 
@@ -35,7 +35,7 @@ namespace CALVIVO.View
         /// Title and text are filled on Loaded, not in the constructor, so a window built without a
         /// model shows no text.
         /// </summary>
-        private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+        private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
         {
             if (this.updateInfo != null)
             {

@@ -8,7 +8,7 @@ namespace CALVIVO.View
     /// <summary>
     /// MessageWindow.xaml 的交互逻辑
     /// </summary>
-    public partial class MessageWindow : BaseChildWidnow
+    public partial class MessageWindow : BaseChildWindow
     {
         /// <summary>
         /// 初始化

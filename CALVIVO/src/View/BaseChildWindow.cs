@@ -5,7 +5,7 @@ using CALVIVO.View;
 
 namespace CALVIVO.View
 {
-	public class BaseChildWidnow : BaseWindow
+	public class BaseChildWindow : BaseWindow
 	{
         public bool HasClose
         {
@@ -32,7 +32,7 @@ namespace CALVIVO.View
         }
         private bool _hasClose = true;
         private bool _HasFoot = true;
-		public BaseChildWidnow()
+		public BaseChildWindow()
 		{
 			InitializeStyle();
 			IsCanMove = false;
@@ -41,10 +41,10 @@ namespace CALVIVO.View
 		private void InitializeStyle()
 		{
 			this.Style = (Style)Application.Current.Resources["ChildWindowStyle"];
-			this.Loaded += BaseChildWidnow_Loaded;
+			this.Loaded += BaseChildWindow_Loaded;
 		}
 
-		private void BaseChildWidnow_Loaded(object sender, RoutedEventArgs e)
+		private void BaseChildWindow_Loaded(object sender, RoutedEventArgs e)
 		{
 			base.ShowInTaskbar = false;
 			if (MainWindow.instance != null && this.Owner is MainWindow)
