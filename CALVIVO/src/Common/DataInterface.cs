@@ -47,19 +47,19 @@ namespace CALVIVO.Common
         /// <summary>
         /// 是否免打扰
         /// </summary>
-        private bool _isSinlence = false;
+        private bool _isSilence = false;
         /// <summary>
         /// 是否免打扰
         /// </summary>
-        public bool IsSinlence
+        public bool IsSilence
         {
             get
             {
-                return this._isSinlence;
+                return this._isSilence;
             }
             set
             {
-                this._isSinlence = value;
+                this._isSilence = value;
             }
         }
 
@@ -229,7 +229,7 @@ namespace CALVIVO.Common
         /// </summary>
         /// <param name="strSendData"></param>
         /// <returns></returns>
-        private bool RALNOTRA_Send(string strSendData, bool IsUseSinlence = true, string strSendToIP = "", int SendDataLength = -1)
+        private bool RALNOTRA_Send(string strSendData, bool IsUseSilence = true, string strSendToIP = "", int SendDataLength = -1)
         {
             bool isSendSuccess = false;
             if (string.IsNullOrEmpty(strSendToIP))
@@ -244,9 +244,9 @@ namespace CALVIVO.Common
             }
             if (this.isConnected)
             {
-                if (IsUseSinlence)
+                if (IsUseSilence)
                 {
-                    if (!this._isSinlence)//普通消息
+                    if (!this._isSilence)//普通消息
                     {
                         // SendDataLength defaults to -1 and is passed on unchanged to the SDK.
                         isSendSuccess = RALNOTRA_SendTo(strSendToIP, strSendData, SendDataLength);
@@ -1608,7 +1608,7 @@ namespace CALVIVO.Common
             jwText.WriteObjectEnd();
             jwText.WriteObjectEnd();
             string sendString = jwText.ToString();
-            // Device queries are sent as exempt messages (IsUseSinlence false) so that device
+            // Device queries are sent as exempt messages (IsUseSilence false) so that device
             // monitoring continues while do-not-disturb is on.
             if (RALNOTRA_Send(sendString, false))
             {
@@ -1760,7 +1760,7 @@ namespace CALVIVO.Common
             jwText.WriteObjectEnd();
             jwText.WriteObjectEnd();
             string sendString = jwText.ToString();
-            // Sent with IsUseSinlence false so the check still goes out while do-not-disturb is
+            // Sent with IsUseSilence false so the check still goes out while do-not-disturb is
             // on. The id stored after it is msgId even when -1001 was written.
             if (RALNOTRA_Send(sendString, false))//免打扰消息
             {
