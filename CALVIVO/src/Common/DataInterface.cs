@@ -94,7 +94,6 @@ namespace CALVIVO.Common
         /// <returns></returns>
         private DateTime ConvertIntDateTime(double d)
         {
-            System.DateTime time = System.DateTime.MinValue;
             // The 1970 epoch is moved to local time before the seconds are added, so the result is
             // local time. For example, in UTC+8, d = 0 gives 1970-01-01 08:00.
             System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));            
@@ -301,7 +300,7 @@ namespace CALVIVO.Common
                     catch (Exception)
                     {
                     }
-                }), new object[0]);
+                }));
             }
         }
 
