@@ -685,9 +685,9 @@ namespace CALVIVO.Common
                                             {
                                                 if (!this.FirmwareUpdating)
                                                 {
-                                                    // The disconnect balloon is shown only while the
-                                                    // session status still has its default value.
-                                                    if (Session.MonitorDeviceStatus == default(MonitorDeviceStatus))
+                                                    // The disconnect balloon is shown only when the
+                                                    // device was connected before.
+                                                    if (Session.MonitorDeviceStatus == MonitorDeviceStatus.ValidMonitorDevice)
                                                     {
                                                         Program.ShowBalloonTip(string.Format("evdeBex {0} 已断开！", Session.MonitorDeviceName));
                                                     }
