@@ -836,7 +836,7 @@ namespace CALVIVO.Common
                                 {
                                     if (msgId != "-1001")
                                     {
-                                        if (pType == CALVIVO.Common.UpdateType.ProgramUpdate)
+                                        if (pType == UpdateType.ProgramUpdate)
                                         {
                                             if (AboutView.instance != null)
                                             {
@@ -860,7 +860,7 @@ namespace CALVIVO.Common
                         {
                             if (msgId != "-1001")
                             {
-                                if (pType == CALVIVO.Common.UpdateType.ProgramUpdate)
+                                if (pType == UpdateType.ProgramUpdate)
                                 {
                                     if (AboutView.instance != null)
                                     {
