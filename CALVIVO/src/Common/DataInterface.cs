@@ -1613,7 +1613,7 @@ namespace CALVIVO.Common
             {
                 SetMessageId(nType, msgId);
             }
-            //WHY:监听设备信息为免打扰消息
+            //监听设备信息为免打扰消息
         }
 
         //重置驱动
