@@ -21,7 +21,7 @@ namespace CALVIVO.Common
         /// <summary>
         /// 日志锁
         /// </summary>
-        private static object lockOjbect = new object();
+        private static object lockObject = new object();
 
         /// <summary>
         /// 初始化日志
@@ -46,7 +46,7 @@ namespace CALVIVO.Common
         /// <param name="messageType"></param>
         public static void WriteLog(string strMessage, MessageType messageType)
         {
-            lock (lockOjbect)
+            lock (lockObject)
             {
                 InitLog();
                 StreamWriter sw = null;
@@ -84,7 +84,7 @@ namespace CALVIVO.Common
         /// <param name="messageType"></param>
         public static void WriteOperationLog(string strMessage, Exception exception = null, MessageType messageType = MessageType.None)
         {
-            lock (lockOjbect)
+            lock (lockObject)
             {
                 InitLog();
                 StreamWriter sw = null;
