@@ -379,8 +379,8 @@ namespace CALVIVO.Common
                 {
                     var t = Activator.CreateInstance<T>();
                     Type type = typeof(T);
-                    var propertys = type.GetProperties();
-                    foreach (var property in propertys)
+                    var properties = type.GetProperties();
+                    foreach (var property in properties)
                     {
                         var xa = node.Attributes.GetNamedItem(property.Name);
                         if (xa != null)
@@ -427,8 +427,8 @@ namespace CALVIVO.Common
                     {
                         var t = Activator.CreateInstance<T>();
                         Type type = typeof(T);
-                        var propertys = type.GetProperties();
-                        foreach (var property in propertys)
+                        var properties = type.GetProperties();
+                        foreach (var property in properties)
                         {
                             // A text or comment child has null Attributes, which throws and ends
                             // the loop in the catch.
@@ -469,8 +469,8 @@ namespace CALVIVO.Common
                     foreach (XmlNode node in nodes)
                     {
                         var t = Activator.CreateInstance<T>();
-                        var propertys = type.GetProperties();
-                        foreach (var property in propertys)
+                        var properties = type.GetProperties();
+                        foreach (var property in properties)
                         {
                             var xa = node.Attributes.GetNamedItem(property.Name);
                             if (xa != null)
