@@ -410,7 +410,7 @@ namespace CALVIVO.Common
             var list = new ObservableCollection<T>();
             try
             {
-                XmlNode nodes = null;
+                XmlNode parentNode = null;
                 if (xmlDoc == null)
                 {
                     CreateOrLoadXmlFile();
@@ -419,11 +419,11 @@ namespace CALVIVO.Common
                 {
                     // Uses the first node with this name found depth-first and maps each of its
                     // child nodes.
-                    nodes = GetXmlNode(xmlDoc.DocumentElement, strNodeName);
+                    parentNode = GetXmlNode(xmlDoc.DocumentElement, strNodeName);
                 }
-                if (nodes != null)
+                if (parentNode != null)
                 {
-                    foreach (XmlNode node in nodes.ChildNodes)
+                    foreach (XmlNode node in parentNode.ChildNodes)
                     {
                         var t = Activator.CreateInstance<T>();
                         Type type = typeof(T);
