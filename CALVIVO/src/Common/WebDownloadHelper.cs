@@ -1144,10 +1144,10 @@ namespace CALVIVO.Common
         /// <summary>
         /// 构造函数
         /// </summary>
-        public UnZipCompletedEventArgs(string strZipFilePath, string strUnZipFilePath, List<string> Files)
+        public UnZipCompletedEventArgs(string strZipFilePath, string strUnZipFilesDirectory, List<string> Files)
         {
             this.ZipFileFullPath = strZipFilePath;
-            this.UnZipFilesDirectory = strUnZipFilePath;
+            this.UnZipFilesDirectory = strUnZipFilesDirectory;
             this.Files = Files;
         }
 
