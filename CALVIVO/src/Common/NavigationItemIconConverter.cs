@@ -26,15 +26,15 @@ namespace CALVIVO.Common
             // name works. Unparsable input leaves the zero value, which no case handles, so the
             // result is null.
             Enum.TryParse<NavigationItemType>(System.Convert.ToString(value), out itemType);
-            int type = -1;
-            if (int.TryParse(System.Convert.ToString(parameter), out type))
+            int state = -1;
+            if (int.TryParse(System.Convert.ToString(parameter), out state))
             {
                 switch (itemType)
                 {
                     // Each resource key below must exist in the application resources under
                     // exactly this name.
                     case NavigationItemType.CALVIVO:
-                        switch (type)
+                        switch (state)
                         {
                             case 0:
                                 result = (ImageBrush)Application.Current.Resources["MainWindow_NavigationItemCALVIVO_Default"];
@@ -45,7 +45,7 @@ namespace CALVIVO.Common
                         }
                         break;
                     case NavigationItemType.MyDevices:
-                        switch (type)
+                        switch (state)
                         {
                             case 0:
                                 result = (ImageBrush)Application.Current.Resources["MainWindow_NavigationItemMyDevices_Default"];
@@ -56,7 +56,7 @@ namespace CALVIVO.Common
                         }
                         break;
                     case NavigationItemType.MySetting:
-                        switch (type)
+                        switch (state)
                         {
                             case 0:
                                 result = (ImageBrush)Application.Current.Resources["MainWindow_NavigationItemMySetting_Default"];
@@ -67,7 +67,7 @@ namespace CALVIVO.Common
                         }
                         break;
                     case NavigationItemType.About:
-                        switch (type)
+                        switch (state)
                         {
                             case 0:
                                 result = (ImageBrush)Application.Current.Resources["MainWindow_NavigationItemAbout_Default"];
