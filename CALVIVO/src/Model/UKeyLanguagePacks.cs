@@ -13,19 +13,19 @@ namespace CALVIVO.Model
         /// <summary>
         /// The text shown when a connected key is rejected.
         /// </summary>
-        private string uKeyIsNotInvalidMessage;
+        private string uKeyIsInvalidMessage;
         /// <summary>
         /// 非法接入提醒
         /// </summary>
-        public string UKeyIsNotInvalidMessage
+        public string UKeyIsInvalidMessage
         {
-            get { return uKeyIsNotInvalidMessage; }
+            get { return uKeyIsInvalidMessage; }
             set
             {
-                if (uKeyIsNotInvalidMessage != value)
+                if (uKeyIsInvalidMessage != value)
                 {
-                    uKeyIsNotInvalidMessage = value;
-                    OnPropertyChanged("UKeyIsNotInvalidMessage");
+                    uKeyIsInvalidMessage = value;
+                    OnPropertyChanged("UKeyIsInvalidMessage");
                 }
             }
         }
@@ -47,8 +47,7 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
-        /// The message shown during or after a key recharge. It has no summary, but its setter
-        /// behaves like the others.
+        /// The message shown during or after a key recharge.
         /// </summary>
         private string rechargeUKeyMessage;
         public string RechargeUKeyMessage
@@ -81,19 +80,19 @@ namespace CALVIVO.Model
             }
         }
 
-        private string uKeyConnectStatuText;
+        private string uKeyConnectStatusText;
         /// <summary>
         /// 已连接
         /// </summary>
-        public string UKeyConnectStatuText
+        public string UKeyConnectStatusText
         {
-            get { return uKeyConnectStatuText; }
+            get { return uKeyConnectStatusText; }
             set
             {
-                if (uKeyConnectStatuText != value)
+                if (uKeyConnectStatusText != value)
                 {
-                    uKeyConnectStatuText = value;
-                    OnPropertyChanged("UKeyConnectStatuText");
+                    uKeyConnectStatusText = value;
+                    OnPropertyChanged("UKeyConnectStatusText");
                 }
             }
         }
