@@ -327,8 +327,7 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
-        /// Text shown when a chosen download path fails validation. It has no summary, but it
-        /// follows the same notify-on-change rule as the others.
+        /// Text shown when a chosen download path fails validation.
         /// </summary>
         private string downloadPathError;
 
@@ -485,18 +484,18 @@ namespace CALVIVO.Model
             }
         }
 
-        private string fAQButtonText;
+        private string faqButtonText;
         /// <summary>
         /// 常见问题
         /// </summary>
         public string FAQButtonText
         {
-            get { return fAQButtonText; }
+            get { return faqButtonText; }
             set
             {
-                if (fAQButtonText != value)
+                if (faqButtonText != value)
                 {
-                    fAQButtonText = value;
+                    faqButtonText = value;
                     OnPropertyChanged("FAQButtonText");
                 }
             }

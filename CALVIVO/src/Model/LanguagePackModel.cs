@@ -278,8 +278,7 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
-        /// Unlike its neighbours, this field has no summary of its own. It follows the same empty
-        /// default and change rule.
+        /// 是按钮
         /// </summary>
         private string _messageWindowButtonYes = string.Empty;
         /// <summary>
@@ -299,7 +298,7 @@ namespace CALVIVO.Model
         }
 
         /// <summary>
-        /// Same pattern as the Yes button: empty default, event only on change.
+        /// 否按钮
         /// </summary>
         private string _messageWindowButtonNo = string.Empty;
         /// <summary>
