@@ -42,8 +42,8 @@ namespace CALVIVO.Model
 
         /// <summary>
         /// Derived from typeId on each read, with no change event of its own. A numeric string such
-        /// as "5" parses to the member with that value. If parsing fails, TryParse writes the
-        /// enum's zero value, not the Any set just before.
+        /// as "5" parses to that value, named member or not. If parsing fails, TryParse writes the
+        /// enum's zero value, Any.
         /// </summary>
         public ResourceType ResourceType
         {
@@ -281,7 +281,7 @@ namespace CALVIVO.Model
             get
             {
                 ResourceStatu resource = ResourceStatu.None;
-                // On a failed parse the out value becomes the enum's zero value, overwriting None.
+                // On a failed parse the out value becomes the enum's zero value, None.
                 Enum.TryParse<ResourceStatu>(_status, out resource);
                 return resource;
             }
