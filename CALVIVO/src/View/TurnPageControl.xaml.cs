@@ -98,7 +98,7 @@ namespace CALVIVO.View
                     //首先，在第1步的时候，“转到第一页”和“上一页”这两个按钮修改为不可用，
                     btnGoToFirst.IsEnabled = false;
                     btnGoToEnd.IsEnabled = true;
-                    btnLastPage.IsEnabled = false;
+                    btnPreviousPage.IsEnabled = false;
                     btnNextPage.IsEnabled = true;
                     lstItemOne.Visibility = System.Windows.Visibility.Visible;
                     lstItemTwo.Visibility = System.Windows.Visibility.Visible;
@@ -123,7 +123,7 @@ namespace CALVIVO.View
                     //首先，在第1步的时候，“转到第一页”和“上一页”这两个按钮修改为不可用，
                     btnGoToFirst.IsEnabled = false;
                     btnGoToEnd.IsEnabled = true;
-                    btnLastPage.IsEnabled = false;
+                    btnPreviousPage.IsEnabled = false;
                     btnNextPage.IsEnabled = true;
                     lstItemOne.Visibility = System.Windows.Visibility.Visible;
                     lstItemTwo.Visibility = System.Windows.Visibility.Visible;
@@ -147,7 +147,7 @@ namespace CALVIVO.View
             if (pageIndex == 1)
             {
                 btnGoToFirst.IsEnabled = false;
-                btnLastPage.IsEnabled = false;
+                btnPreviousPage.IsEnabled = false;
                 btnGoToEnd.IsEnabled = true;
                 btnNextPage.IsEnabled = true;
             }
@@ -156,14 +156,14 @@ namespace CALVIVO.View
                 btnGoToEnd.IsEnabled = false;
                 btnNextPage.IsEnabled = false;
                 btnGoToFirst.IsEnabled = true;
-                btnLastPage.IsEnabled = true;
+                btnPreviousPage.IsEnabled = true;
             }
             else
             {
                 btnGoToEnd.IsEnabled = true;
                 btnNextPage.IsEnabled = true;
                 btnGoToFirst.IsEnabled = true;
-                btnLastPage.IsEnabled = true;
+                btnPreviousPage.IsEnabled = true;
             }
 
             // The slots slide like a window. The selected slot decides how the numbers shift, so
@@ -286,7 +286,7 @@ namespace CALVIVO.View
             TurnPageToIndex(1);
         }
 
-        private void btnLastPage_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void btnPreviousPage_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             if (currentPageIndex > 1)
             {
@@ -294,7 +294,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void lstItemOne_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void lstItemOne_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             int pageIndex = -1;
             // The slot content can be a string ("1") or an int (page - 1). Converting it to a
@@ -305,7 +305,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void lstItemTwo_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void lstItemTwo_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             int pageIndex = -1;
             if (int.TryParse(Convert.ToString(lstItemTwo.Content), out pageIndex))
@@ -314,7 +314,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void lstItemThree_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void lstItemThree_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             int pageIndex = -1;
             if (int.TryParse(Convert.ToString(lstItemThree.Content), out pageIndex))
