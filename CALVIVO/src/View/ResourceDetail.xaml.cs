@@ -70,9 +70,9 @@ namespace CALVIVO.View
                 // SelectionChanged, which shows the first image.
                 foreach (string strUrl in webResource.imageList)
                 {
-                    resourceDetail.lstResouceImages.Items.Add(strUrl);
+                    resourceDetail.lstResourceImages.Items.Add(strUrl);
                 }
-                resourceDetail.lstResouceImages.SelectedIndex = 0;
+                resourceDetail.lstResourceImages.SelectedIndex = 0;
 
                 resourceDetail.txtResourceName.Text = webResource.resourceName;
                 resourceDetail.txtResourceDescription.Text = webResource.longIntroduce;
@@ -182,7 +182,7 @@ namespace CALVIVO.View
                 resourceDetail.ResourceItem.DownloadStatusChanged += new ResourceItem.DownloadStatusChangedEventHandler(resourceDetail.ResourceItem_DownloadStatusChanged);
                 // Cover and gallery images download on a background thread; every UI change from
                 // it must go through Dispatcher.Invoke.
-                Thread theard = new Thread(new ThreadStart(() => 
+                Thread thread = new Thread(new ThreadStart(() => 
                     {
                         if (new WebDownloadHelper().DownloadFileToWebUrl(picUrl, strImagePath, false, webResource.resourceId, true))
                         {
@@ -212,8 +212,8 @@ namespace CALVIVO.View
                                         // Redraws only when the image just fetched is the one on
                                         // screen, so that it replaces whatever the earlier
                                         // selection could not load from the cache.
-                                        if(resourceDetail.lstResouceImages.SelectedIndex == webResource.imageList.Count - lstCount)
-                                            resourceDetail.lstResouceImages_SelectionChanged(null, null); 
+                                        if(resourceDetail.lstResourceImages.SelectedIndex == webResource.imageList.Count - lstCount)
+                                            resourceDetail.lstResourceImages_SelectionChanged(null, null); 
                                     }));
                                 }
                                 // lstCount drops whether or not the download succeeds, so an
@@ -228,8 +228,8 @@ namespace CALVIVO.View
                     })) { IsBackground = true };
                 // The thread is set to single-threaded apartment before Start, because the
                 // apartment state cannot be changed once the thread runs.
-                theard.SetApartmentState(ApartmentState.STA);
-                theard.Start();
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
                 resourceDetail.timer.Start();
             }
         }
@@ -275,7 +275,7 @@ namespace CALVIVO.View
             this.LastImage = null;
             this.selectedImgIndex = 0;
             this.timer.Stop();
-            lstResouceImages.Items.Clear();
+            lstResourceImages.Items.Clear();
             // Both gallery borders are thrown away and rebuilt, so that animations still running
             // on the old ones cannot affect the new resource.
             gdResourceImages.Children.Clear();
@@ -587,20 +587,20 @@ namespace CALVIVO.View
             selectedImgIndex++;
             // Wraps to 0 after the last image. With an empty list, Count is 0 and the index keeps
             // rising, so selection stays unset.
-            if (selectedImgIndex == lstResouceImages.Items.Count)
+            if (selectedImgIndex == lstResourceImages.Items.Count)
             {
                 selectedImgIndex = 0;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
         #endregion
 
         #region 轮播图
-        private void lstResouceImages_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void lstResourceImages_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (lstResouceImages.SelectedIndex != -1)
+            if (lstResourceImages.SelectedIndex != -1)
             {
-                selectedImgIndex = lstResouceImages.SelectedIndex;
+                selectedImgIndex = lstResourceImages.SelectedIndex;
                 //切换图片动画
                 DoubleAnimation daH = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1.5)));
                 DoubleAnimation daS = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1.5)));
@@ -611,31 +611,31 @@ namespace CALVIVO.View
                     if (bdResourceImage.Opacity == 0)
                     {
                         bdResourceImage1.Background = LastImage;
-                        bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                        bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                         bdResourceImage1.BeginAnimation(OpacityProperty, daH);
                         bdResourceImage.BeginAnimation(OpacityProperty, daS);
                     }
                     else
                     {
                         bdResourceImage.Background = LastImage;
-                        bdResourceImage1.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                        bdResourceImage1.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                         bdResourceImage.BeginAnimation(OpacityProperty, daH);
                         bdResourceImage1.BeginAnimation(OpacityProperty, daS);
                     }
                     // LastImage holds the image now shown, which the next switch fades out.
-                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                 }
                 else
                 {
-                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))), true);
-                    bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))), true);
+                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))), true);
+                    bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))), true);
                 }
             }
             else
             {
                 // An empty selection is turned back into the last shown index, so the gallery
                 // always keeps one dot selected.
-                lstResouceImages.SelectedIndex = selectedImgIndex;
+                lstResourceImages.SelectedIndex = selectedImgIndex;
             }
         }
         #endregion
@@ -652,13 +652,13 @@ namespace CALVIVO.View
             // Going left from the first image wraps to the last.
             if (selectedImgIndex == 0)
             {
-                selectedImgIndex = lstResouceImages.Items.Count - 1;
+                selectedImgIndex = lstResourceImages.Items.Count - 1;
             }
             else
             {
                 selectedImgIndex--;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
 
         /// <summary>
@@ -669,7 +669,7 @@ namespace CALVIVO.View
             this.timer.Stop();
             this.timer.Start();
             // Going right from the last image wraps to the first.
-            if (selectedImgIndex == lstResouceImages.Items.Count - 1)
+            if (selectedImgIndex == lstResourceImages.Items.Count - 1)
             {
                 selectedImgIndex = 0;
             }
@@ -677,7 +677,7 @@ namespace CALVIVO.View
             {
                 selectedImgIndex++;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
 
         private void btnDownload_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
