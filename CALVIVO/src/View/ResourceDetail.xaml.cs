@@ -362,7 +362,7 @@ namespace CALVIVO.View
 
             if (null != ResourceView.instance)
             {
-                ResourceView_Favorite.instance.ReloadFavoriteLsit();
+                ResourceView_Favorite.instance.ReloadFavoriteList();
             }
         }
 

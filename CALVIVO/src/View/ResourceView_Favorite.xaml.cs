@@ -83,7 +83,7 @@ namespace CALVIVO.View
         /// <summary>
         /// 刷新收藏界面
         /// </summary>
-        public void ReloadFavoriteLsit()
+        public void ReloadFavoriteList()
         {
             if (currentResourceType == ResourceType.App)
             {
