@@ -303,10 +303,10 @@ namespace CALVIVO.View
             btnFavorate.Uid = "0";
             btnDownload.Uid = "0";
             btnDownload.Visibility = Visibility.Hidden;
-            CircularProgressBar downloadProcess = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
-            if (null != downloadProcess)
+            CircularProgressBar downloadProgress = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
+            if (null != downloadProgress)
             {
-                downloadProcess.Percentage = 0;
+                downloadProgress.Percentage = 0;
             }
             btnBuy.Uid = "7";
             btnBuy.Visibility = Visibility.Visible;
@@ -777,7 +777,7 @@ namespace CALVIVO.View
                 case CALVIVO.Common.ResourceStatu.DownloadFinished:
                     // The progress ring lives inside the button template, so it is found by name;
                     // it is null until the template is applied.
-                    CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+                    CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
                     if (progressBar != null)
                     {
                         progressBar.Percentage = 0;
@@ -842,7 +842,7 @@ namespace CALVIVO.View
             }
             // Download and unzip progress share one ring; the value is passed through unchanged
             // from the event.
-            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
             if (null != progressBar)
             {
                 progressBar.Percentage = e.Progress;
@@ -855,7 +855,7 @@ namespace CALVIVO.View
             {
                 return;
             }
-            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
             if (null != progressBar)
             {
                 progressBar.Percentage = e.UnZipProgress;

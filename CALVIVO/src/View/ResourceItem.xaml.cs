@@ -365,7 +365,7 @@ namespace CALVIVO.View
                 }
 
                 //进度条显示进度
-                CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProcess", btnResourceStatu) as CircularProgressBar;
+                CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProgress", btnResourceStatu) as CircularProgressBar;
                 if (cpbx != null)
                 {
                     cpbx.Percentage = e.Progress;
@@ -396,7 +396,7 @@ namespace CALVIVO.View
 
         private void WebDownloadHelper_DownloadCompleted(object sender, DownloadCompletedEventArgs e)
         {
-            CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProcess", btnResourceStatu) as CircularProgressBar;
+            CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProgress", btnResourceStatu) as CircularProgressBar;
             if (cpbx != null)
             {
                 cpbx.Percentage = 0;
@@ -510,7 +510,7 @@ namespace CALVIVO.View
             }
 
             //进度条显示进度
-            CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProcess", btnResourceStatu) as CircularProgressBar;
+            CircularProgressBar cpbx = btnResourceStatu.Template.FindName("downloadProgress", btnResourceStatu) as CircularProgressBar;
             if (cpbx != null)
             {
                 cpbx.Percentage = e.UnZipProgress;
