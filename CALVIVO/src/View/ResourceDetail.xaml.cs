@@ -84,11 +84,11 @@ namespace CALVIVO.View
 
                 if (webResource.isCollection != "0")
                 {
-                    resourceDetail.btnFavorate.Uid = "1";
+                    resourceDetail.btnFavorite.Uid = "1";
                 }
                 else
                 {
-                    resourceDetail.btnFavorate.Uid = "0";
+                    resourceDetail.btnFavorite.Uid = "0";
                 }
                 // Column "1" gets no price request: it shows Play, plus Download unless
                 // installation is finished, and never Buy.
@@ -300,7 +300,7 @@ namespace CALVIVO.View
             this.txtCategories.Text = string.Empty;
 
             lblTitleText.Uid = "1";
-            btnFavorate.Uid = "0";
+            btnFavorite.Uid = "0";
             btnDownload.Uid = "0";
             btnDownload.Visibility = Visibility.Hidden;
             CircularProgressBar downloadProgress = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
@@ -353,11 +353,11 @@ namespace CALVIVO.View
             if (!string.IsNullOrEmpty(collectId) && collectId != "0")
             {
                 DataValue.isCollection = collectId;
-                btnFavorate.Uid = "1";
+                btnFavorite.Uid = "1";
             }
             else
             {
-                btnFavorate.Uid = "0";
+                btnFavorite.Uid = "0";
             }
 
             if (null != ResourceView.instance)
@@ -890,18 +890,18 @@ namespace CALVIVO.View
         /// <summary>
         /// 收藏按钮
         /// </summary>
-        private void btnFavorate_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void btnFavorite_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Uid "1" means already favourited: removal sends the stored collection id. Uid "0"
             // adds a favourite by column and resource.
-            if (btnFavorate.Uid == "1")
+            if (btnFavorite.Uid == "1")
             {
                 if (null != DataValue)
                 {
                     DataInterface.instance.Remove_Favorate(DataValue.isCollection);
                 }
             }
-            else if (btnFavorate.Uid == "0")
+            else if (btnFavorite.Uid == "0")
             {
                 if (null != DataValue)
                 {
