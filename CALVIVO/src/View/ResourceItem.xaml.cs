@@ -236,7 +236,7 @@ namespace CALVIVO.View
                 DataValue.parameters = parameters;
             }
 
-            string strDownloadFilePath = string.Format("{0}\\{1}", Session.DownloadPath, DataValue.resId); ;
+            string strDownloadFilePath = string.Format("{0}\\{1}", Session.DownloadPath, DataValue.resId);
             string strTip = "";
             //磁盘空间不可用
             if (!webDownloadHelper.CheckDiskCanUse(strDownloadFilePath, out strTip))
@@ -663,8 +663,8 @@ namespace CALVIVO.View
         //预览界面点击资源播放
         private void bdPlay_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ResourcePlayWindow val=new ResourcePlayWindow(DataValue.ResourceType, DataValue, Key.None) { Owner = Window.GetWindow(this) };
-            val.ShowDialog();
+            ResourcePlayWindow playWindow=new ResourcePlayWindow(DataValue.ResourceType, DataValue, Key.None) { Owner = Window.GetWindow(this) };
+            playWindow.ShowDialog();
         }
         // 预览界面点击移除
         private void bdDelete_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
