@@ -29,16 +29,16 @@ namespace CALVIVO.View
 
         private static void DataValueBinding(System.Windows.DependencyObject d, DependencyPropertyChangedEventArgs e)//属性变更回调函数
         {
-            ResourceFavoriteItem dataTemplate = d as ResourceFavoriteItem;
-            if (dataTemplate != null && dataTemplate.DataValue != null)
+            ResourceFavoriteItem favoriteItem = d as ResourceFavoriteItem;
+            if (favoriteItem != null && favoriteItem.DataValue != null)
             {
                 // Name and description are set at once; the icon is read from
                 // "{cache}\{id}\{id}{ext}", with the extension taken from the icon URL.
-                dataTemplate.txtResourceName.ToolTip = dataTemplate.txtResourceName.Text = dataTemplate.DataValue.resourcesName;
-                dataTemplate.txtDescription.Text = dataTemplate.DataValue.smallIntro;
-                dataTemplate.txtDescriptionTooltip.Text = dataTemplate.DataValue.smallIntro;
-                string filePath = string.Format("{0}\\{1}\\{1}{2}", Session.CachePath, dataTemplate.DataValue.resourcesId, System.IO.Path.GetExtension(dataTemplate.DataValue.resourcesIcon));
-                dataTemplate.bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(filePath, true);
+                favoriteItem.txtResourceName.ToolTip = favoriteItem.txtResourceName.Text = favoriteItem.DataValue.resourcesName;
+                favoriteItem.txtDescription.Text = favoriteItem.DataValue.smallIntro;
+                favoriteItem.txtDescriptionTooltip.Text = favoriteItem.DataValue.smallIntro;
+                string filePath = string.Format("{0}\\{1}\\{1}{2}", Session.CachePath, favoriteItem.DataValue.resourcesId, System.IO.Path.GetExtension(favoriteItem.DataValue.resourcesIcon));
+                favoriteItem.bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(filePath, true);
             }
         }
 
@@ -79,9 +79,8 @@ namespace CALVIVO.View
                         Directory.CreateDirectory(dirPath);
                     }
 
-                    string resourceId = DataValue.resourcesId;
                     WebDownloadHelper helper = new WebDownloadHelper();
-                    helper.DownloadFileToWebUrl(DataValue.resourcesIcon, filePath, false, resourceId, true);
+                    helper.DownloadFileToWebUrl(DataValue.resourcesIcon, filePath, false, DataValue.resourcesId, true);
                 }
 
                 // Passing false is the form used while the file may still be downloading; later

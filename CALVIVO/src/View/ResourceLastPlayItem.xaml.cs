@@ -25,13 +25,13 @@ namespace CALVIVO.View
 
         private static void DataValueBinding(System.Windows.DependencyObject d, DependencyPropertyChangedEventArgs e)//属性变更回调函数
         {
-            ResourceLastPlayItem dataTemplate = d as ResourceLastPlayItem;
-            if (dataTemplate != null && dataTemplate.DataValue != null)
+            ResourceLastPlayItem lastPlayItem = d as ResourceLastPlayItem;
+            if (lastPlayItem != null && lastPlayItem.DataValue != null)
             {
-                dataTemplate.txtResourceName.ToolTip = dataTemplate.txtResourceName.Text = dataTemplate.DataValue.name;
+                lastPlayItem.txtResourceName.ToolTip = lastPlayItem.txtResourceName.Text = lastPlayItem.DataValue.name;
                 // picUrl is passed straight through; unlike favourites, this item downloads and
                 // caches nothing itself.
-                dataTemplate.bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(dataTemplate.DataValue.picUrl, true);
+                lastPlayItem.bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(lastPlayItem.DataValue.picUrl, true);
             }
         }
 
