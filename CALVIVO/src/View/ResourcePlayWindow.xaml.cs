@@ -161,15 +161,15 @@ namespace CALVIVO.View
         public void SetExitPlayAndMirrorButtonIsEnabled(bool IsEnabled)
         {
             this.btnExitPlay.IsEnabled = IsEnabled;
-            System.Windows.Forms.Timer digTimer = new System.Windows.Forms.Timer();
-            digTimer.Interval = 2000;
-            digTimer.Tick += (sender, e) =>
+            System.Windows.Forms.Timer delayTimer = new System.Windows.Forms.Timer();
+            delayTimer.Interval = 2000;
+            delayTimer.Tick += (sender, e) =>
             {
                 this.btnOpenMirror.IsEnabled = IsEnabled;
-                digTimer.Stop();
+                delayTimer.Stop();
             };
-            digTimer.Enabled = true;
-            digTimer.Start();
+            delayTimer.Enabled = true;
+            delayTimer.Start();
         }
 
         /// <summary>
@@ -244,14 +244,14 @@ namespace CALVIVO.View
                         {
                             //目标视频的预览图不存在
                             Common.ShellThumbnail th = new Common.ShellThumbnail() { DesiredSize = new System.Drawing.Size(207, 108) };
-                            System.Drawing.Bitmap ThumBnail = th.GetThumbnail(resourceData.downloadUrl);
-                            if (ThumBnail != null)
+                            System.Drawing.Bitmap thumbnail = th.GetThumbnail(resourceData.downloadUrl);
+                            if (thumbnail != null)
                             {
                                 //此处保存预览图片的目的是：为播放器与其他界面提供图片，不直接在Background里的ImageBrush属性直接截取目标视频的缩略图
                                 resourceData.picUrl = string.Format("{0}\\{1}.png", System.IO.Path.GetDirectoryName(resourceData.downloadUrl),
                                    System.IO.Path.GetFileNameWithoutExtension(resourceData.downloadUrl));
-                                ThumBnail.Save(resourceData.picUrl);
-                                ThumBnail.Dispose();
+                                thumbnail.Save(resourceData.picUrl);
+                                thumbnail.Dispose();
                             }
                         }
                         else if (this.resourceData.ResourceType == Common.ResourceType.App)
