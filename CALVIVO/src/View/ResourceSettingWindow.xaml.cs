@@ -56,15 +56,15 @@ namespace CALVIVO.View
             if (this.resourceType == ResourceType.App)
             {
                 this.txtPlayFormat.Visibility = System.Windows.Visibility.Collapsed;
-                this.cmbPlalyFormat.Visibility = System.Windows.Visibility.Collapsed;
+                this.cmbPlayFormat.Visibility = System.Windows.Visibility.Collapsed;
                 this.btnOK.IsEnabled = true;
                 // For apps no format is needed, so OK is enabled and the window shrinks by the
                 // combo box height plus its vertical margins: 30+5+5 = 40.
-                this.Height = this.Height - this.cmbPlalyFormat.Height - this.cmbPlalyFormat.Margin.Top - this.cmbPlalyFormat.Margin.Bottom;
+                this.Height = this.Height - this.cmbPlayFormat.Height - this.cmbPlayFormat.Margin.Top - this.cmbPlayFormat.Margin.Bottom;
             }
         }
 
-        private void cmbPlalyFormat_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void cmbPlayFormat_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // This assumes a ComboBoxItem was added; the first, empty item clears the format and
             // disables OK.
@@ -90,7 +90,7 @@ namespace CALVIVO.View
             }
             else if ((e.AddedItems[0] as ComboBoxItem).Content as string == Session.CALVIVOLanguagePacks.Format5)  //360UD 格式
             {
-                this.resourceData.parameters = "360UD"; ;
+                this.resourceData.parameters = "360UD";
             }
 
             // Text that matches no format keeps the previous value.
