@@ -30,7 +30,7 @@ namespace CALVIVO.View
         /// Set once and never cleared in this class, so the installed list is queried at most once
         /// per instance.
         /// </summary>
-        private bool isRunGetListDateMethod;//GetListData方法正在运行
+        private bool isRunGetListDataMethod;//GetListData方法正在运行
         /// <summary>
         /// App is the initial tab. It decides which pager and dictionary SetListData and
         /// AddResourceItem refresh.
@@ -148,9 +148,9 @@ namespace CALVIVO.View
         //从本地接口获取数据
         public void GetListData()
         {
-            if (!this.isRunGetListDateMethod)
+            if (!this.isRunGetListDataMethod)
             {
-                this.isRunGetListDateMethod = true;
+                this.isRunGetListDataMethod = true;
 
                 // Asks for up to 10000 installed resources of any type. The results are expected
                 // to arrive through SetListData.
