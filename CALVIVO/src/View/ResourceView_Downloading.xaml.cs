@@ -220,8 +220,7 @@ namespace CALVIVO.View
                 if (bReload)
                 {
                     int total = this.dicDownloadWaiting.Count + this.dicDownloading.Count;
-                    int p = total % this.pageSize == 0 ? total / this.pageSize : total / this.pageSize + 1;
-                    this.tpDownloading.TotalPage = p; 
+                    this.tpDownloading.TotalPage = total % this.pageSize == 0 ? total / this.pageSize : total / this.pageSize + 1; 
                     this.LoadData();
                 }
             }
