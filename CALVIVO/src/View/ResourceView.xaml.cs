@@ -114,14 +114,14 @@ namespace CALVIVO.View
                     {                    
                         // GetExtension keeps the leading dot, for example ".mp4", so the type
                         // lists are matched against values in that form.
-                        var extern_ = Path.GetExtension(filePaths[0]);
+                        var extension = Path.GetExtension(filePaths[0]);
                         var resType =ResourceType.Any;
 
                         #region 
                         // App types are checked before video types, so an extension listed in both
                         // is treated as an app.
-                        if (Session.AppResourceFileType.Contains(extern_)) resType = ResourceType.App;
-                        else if (Session.VideoResourceFileType.Contains(extern_)) resType = ResourceType.Video;
+                        if (Session.AppResourceFileType.Contains(extension)) resType = ResourceType.App;
+                        else if (Session.VideoResourceFileType.Contains(extension)) resType = ResourceType.Video;
                         #endregion
 
                         // Files of any other extension are ignored silently. Any exception while
@@ -154,7 +154,7 @@ namespace CALVIVO.View
             }
         }
 
-        private void Border_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+        private void Border_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // The XAML binds this to PreviewMouseLeftButtonDown, so going back happens on press
             // rather than on release.
