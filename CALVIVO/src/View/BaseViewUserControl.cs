@@ -8,7 +8,7 @@ namespace CALVIVO.View
     public class BaseViewUserControl : UserControl
     {
         public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
-        public event VisibilityChangedEventHandler VisibilityChanaged;
+        public event VisibilityChangedEventHandler VisibilityChanged;
         public Visibility Visibility
         {
             get
@@ -19,9 +19,9 @@ namespace CALVIVO.View
             {
                 var old = base.Visibility;
                 OnVisibilityChanged(this, new VisibilityChangedEventArgs { OldValue = old, NewValue = value });
-                if (this.VisibilityChanaged != null)
+                if (this.VisibilityChanged != null)
                 {
-                    this.VisibilityChanaged(this, new VisibilityChangedEventArgs { OldValue = old, NewValue = value });
+                    this.VisibilityChanged(this, new VisibilityChangedEventArgs { OldValue = old, NewValue = value });
                 }
             }
         }

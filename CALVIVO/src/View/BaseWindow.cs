@@ -17,16 +17,16 @@ namespace CALVIVO.View
             {
                 Visibility oldStatus = base.Visibility;
                 base.Visibility = value;
-                if (VisibilityChanaged != null)
+                if (VisibilityChanged != null)
                 {
-                    VisibilityChanaged(this, new VisibilityChangedEventArgs() { OldValue = oldStatus, NewValue = value });
+                    VisibilityChanged(this, new VisibilityChangedEventArgs() { OldValue = oldStatus, NewValue = value });
                 }
             }
         }
         /// <summary>
         /// 可见性改变触发的事件
         /// </summary>
-        public event VisibilityChangedEventHandler VisibilityChanaged;
+        public event VisibilityChangedEventHandler VisibilityChanged;
 
         /// <summary>
         /// 是否可以移动
@@ -59,7 +59,7 @@ namespace CALVIVO.View
             this.ResizeMode = ResizeMode.NoResize;
             this.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             SetLanguage();
-            this.VisibilityChanaged = OnVisibilityChanged;
+            this.VisibilityChanged = OnVisibilityChanged;
         }
 
         /// <summary>
