@@ -23,15 +23,15 @@ namespace CALVIVO.View
         {
             get
             {
-                return _HasFoot;
+                return _hasFoot;
             }
             set
             {
-                _HasFoot = value;               
+                _hasFoot = value;               
             }
         }
         private bool _hasClose = true;
-        private bool _HasFoot = true;
+        private bool _hasFoot = true;
 		public BaseChildWindow()
 		{
 			InitializeStyle();
@@ -54,7 +54,7 @@ namespace CALVIVO.View
             if (Template != null)
             {
                 var bdFoot = this.Template.FindName("bdFoot", this) as Border;
-                if (bdFoot != null && !_HasFoot)
+                if (bdFoot != null && !_hasFoot)
                 {
                     bdFoot.Visibility = System.Windows.Visibility.Collapsed;
                 }
