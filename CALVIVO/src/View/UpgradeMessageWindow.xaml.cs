@@ -135,19 +135,19 @@ namespace CALVIVO.View
 
         void UpdateMessageInfoItem_IsNeedUpdateChanged()
         {
-            bool isNeddUpdate = false;
+            bool isNeedUpdate = false;
 
             foreach (var item in lstUpdateList.Items)
             {
                 UpdateMessageInfoItem tempItem = item as UpdateMessageInfoItem;
                 if (tempItem != null && tempItem.IsNeedUpdate)
                 {
-                    isNeddUpdate = true;
+                    isNeedUpdate = true;
                     break;
                 }
             }
 
-            if (isNeddUpdate)
+            if (isNeedUpdate)
             {
                 btnUpdate.Visibility = Visibility.Visible;
             }
