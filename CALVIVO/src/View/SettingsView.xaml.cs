@@ -52,7 +52,7 @@ namespace CALVIVO.View
             chkAutoRun.IsChecked = (CultureInfo.InvariantCulture.CompareInfo.Compare(autoRun, assemblyAddress, CompareOptions.IgnoreCase) == 0);
 
             chkIsAutoLogin.IsChecked = Session.IsAutoLogin;
-            chkTomost.IsChecked = Session.IsMainWindowTopmost;
+            chkTopmost.IsChecked = Session.IsMainWindowTopmost;
 
             bool isCloseMainWindow = Session.IsCloseMainWindow;
             // Setting IsChecked here fires the Checked handlers, which write the same value back
@@ -180,7 +180,7 @@ namespace CALVIVO.View
         }
 
 
-        private void chkToMust_Checked(object sender, RoutedEventArgs e)
+        private void chkTopmost_Checked(object sender, RoutedEventArgs e)
         {
             Session.IsMainWindowTopmost = true;
             Configure.WriteConfigData("IsMainWindowTopmost", "true");
@@ -193,7 +193,7 @@ namespace CALVIVO.View
 
         }
 
-        private void chkToMust_Unchecked(object sender, RoutedEventArgs e)
+        private void chkTopmost_Unchecked(object sender, RoutedEventArgs e)
         {
             Session.IsMainWindowTopmost = false;
             Configure.WriteConfigData("IsMainWindowTopmost", "false");
