@@ -97,14 +97,14 @@ namespace CALVIVO.View
             // before the real match is applied.
             cmbLanguage.SelectedIndex = 0;
 
-            var currLStr= lstLanguage.Where(item => {
+            var lstMatchedLanguage= lstLanguage.Where(item => {
                 if (CultureInfo.InvariantCulture.CompareInfo.Compare(item.LanguageType, strLanguage, CompareOptions.IgnoreCase) == 0) { return true; }
 
                 return false;
             }).ToList();
                 // When a match exists, this second selection overwrites the fallback written just
                 // above, so config ends on the stored language.
-                if (currLStr.Count> 0) { cmbLanguage.SelectedItem = currLStr[0]; }
+                if (lstMatchedLanguage.Count> 0) { cmbLanguage.SelectedItem = lstMatchedLanguage[0]; }
 
         }
 
@@ -300,15 +300,15 @@ namespace CALVIVO.View
 
         private void cmbLanguage_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            var tempCmbLanguage = this.cmbLanguage.SelectedItem as Language;
+            var selectedLanguage = this.cmbLanguage.SelectedItem as Language;
             // SelectedItem is null when the list is cleared or reset, so nothing is saved then.
-            if (tempCmbLanguage != null)
+            if (selectedLanguage != null)
             {
-                Configure.WriteConfigData("Language", tempCmbLanguage.LanguageType);
+                Configure.WriteConfigData("Language", selectedLanguage.LanguageType);
                 // Packs are loaded before Session.Language changes, so readers of Session.Language
                 // find packs for that language already loaded.
-                Program.LoadLanguagePacks(tempCmbLanguage.LanguageType);
-                Session.Language = tempCmbLanguage.LanguageType;
+                Program.LoadLanguagePacks(selectedLanguage.LanguageType);
+                Session.Language = selectedLanguage.LanguageType;
             }
         }
 
