@@ -54,10 +54,9 @@ namespace CALVIVO.View
             chkIsAutoLogin.IsChecked = Session.IsAutoLogin;
             chkTopmost.IsChecked = Session.IsMainWindowTopmost;
 
-            bool isCloseMainWindow = Session.IsCloseMainWindow;
             // Setting IsChecked here fires the Checked handlers, which write the same value back
             // to config. The write is redundant but harmless.
-            if (isCloseMainWindow)
+            if (Session.IsCloseMainWindow)
             {
                 rbExit.IsChecked = true;
             }
@@ -66,8 +65,7 @@ namespace CALVIVO.View
                 rbHideWindow.IsChecked = true;
             }
 
-            bool isAutoInstallUpdate = Session.IsAutoInstallUpdate;
-            if (isAutoInstallUpdate)
+            if (Session.IsAutoInstallUpdate)
             {
                 rbAutoUpdate.IsChecked = true;
 
