@@ -77,7 +77,7 @@ namespace CALVIVO.View
                 string strFirmwareFilePath = "";
 
                 string[] strExePath = System.AppDomain.CurrentDomain.BaseDirectory.Split('\\');
-                string strExePath01 = "";
+                string strParentPath = "";
                 if (strExePath.Length > 2)
                 {
                     Array.Reverse(strExePath);
@@ -88,11 +88,11 @@ namespace CALVIVO.View
                         {
                             strTemp = @"\";
                         }
-                        strExePath01 = strExePath01.Insert(0, string.Format("{0}{1}", strTemp, strExePath[j]));
+                        strParentPath = strParentPath.Insert(0, string.Format("{0}{1}", strTemp, strExePath[j]));
                     }
                 }
 
-                strFirmwareFilePath = string.Format(@"{0}\3GlassesCore\firmware", strExePath01);
+                strFirmwareFilePath = string.Format(@"{0}\3GlassesCore\firmware", strParentPath);
 
                 Thread ThreadNew = new Thread(new ThreadStart(delegate () {
                     webDownload.DownloadFileToWebUrl(strDownloadUrl, strFirmwareFilePath, true, "", true);

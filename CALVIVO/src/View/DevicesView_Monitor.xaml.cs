@@ -219,12 +219,12 @@ namespace CALVIVO.View
                         tbUpdateInfo.Text = "";
                     }
 
-                    string strFirmwareFilePath1 = e.UnZipFilesDirectory;
+                    string strUnZipFilePath = e.UnZipFilesDirectory;
                     if (e.Files.Count > 0)
                     {
-                        strFirmwareFilePath1 = string.Format(@"{0}\{1}", e.UnZipFilesDirectory, e.Files[0]);
+                        strUnZipFilePath = string.Format(@"{0}\{1}", e.UnZipFilesDirectory, e.Files[0]);
                     }
-                    DataInterface.instance.FirmwareUpdate(strFirmwareFilePath1);
+                    DataInterface.instance.FirmwareUpdate(strUnZipFilePath);
 
                     this.btnCheckUpdate.Uid = "0";
                 };
