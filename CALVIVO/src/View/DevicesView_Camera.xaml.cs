@@ -138,9 +138,6 @@ namespace CALVIVO.View
                         {
                             btnCheckUpdate.Uid = "1"; // "正在检测更新";
 
-                            string strUpdateType = ((int)DataValue.UpdateType).ToString();
-                            string strProductVersion = Assembly.GetExecutingAssembly().GetName().Version.Minor.ToString();
-
                             return;
                         }
                     case "2": // "有新版本可更新":
