@@ -379,8 +379,8 @@ namespace CALVIVO.Common
                 {
                     var t = Activator.CreateInstance<T>();
                     Type type = typeof(T);
-                    var propertys = type.GetProperties();
-                    foreach (var property in propertys)
+                    var properties = type.GetProperties();
+                    foreach (var property in properties)
                     {
                         var xa = node.Attributes.GetNamedItem(property.Name);
                         if (xa != null)
@@ -410,7 +410,7 @@ namespace CALVIVO.Common
             var list = new ObservableCollection<T>();
             try
             {
-                XmlNode nodes = null;
+                XmlNode parentNode = null;
                 if (xmlDoc == null)
                 {
                     CreateOrLoadXmlFile();
@@ -419,16 +419,16 @@ namespace CALVIVO.Common
                 {
                     // Uses the first node with this name found depth-first and maps each of its
                     // child nodes.
-                    nodes = GetXmlNode(xmlDoc.DocumentElement, strNodeName);
+                    parentNode = GetXmlNode(xmlDoc.DocumentElement, strNodeName);
                 }
-                if (nodes != null)
+                if (parentNode != null)
                 {
-                    foreach (XmlNode node in nodes.ChildNodes)
+                    foreach (XmlNode node in parentNode.ChildNodes)
                     {
                         var t = Activator.CreateInstance<T>();
                         Type type = typeof(T);
-                        var propertys = type.GetProperties();
-                        foreach (var property in propertys)
+                        var properties = type.GetProperties();
+                        foreach (var property in properties)
                         {
                             // A text or comment child has null Attributes, which throws and ends
                             // the loop in the catch.
@@ -469,8 +469,8 @@ namespace CALVIVO.Common
                     foreach (XmlNode node in nodes)
                     {
                         var t = Activator.CreateInstance<T>();
-                        var propertys = type.GetProperties();
-                        foreach (var property in propertys)
+                        var properties = type.GetProperties();
+                        foreach (var property in properties)
                         {
                             var xa = node.Attributes.GetNamedItem(property.Name);
                             if (xa != null)

@@ -70,9 +70,9 @@ namespace CALVIVO.View
                 // SelectionChanged, which shows the first image.
                 foreach (string strUrl in webResource.imageList)
                 {
-                    resourceDetail.lstResouceImages.Items.Add(strUrl);
+                    resourceDetail.lstResourceImages.Items.Add(strUrl);
                 }
-                resourceDetail.lstResouceImages.SelectedIndex = 0;
+                resourceDetail.lstResourceImages.SelectedIndex = 0;
 
                 resourceDetail.txtResourceName.Text = webResource.resourceName;
                 resourceDetail.txtResourceDescription.Text = webResource.longIntroduce;
@@ -84,11 +84,11 @@ namespace CALVIVO.View
 
                 if (webResource.isCollection != "0")
                 {
-                    resourceDetail.btnFavorate.Uid = "1";
+                    resourceDetail.btnFavorite.Uid = "1";
                 }
                 else
                 {
-                    resourceDetail.btnFavorate.Uid = "0";
+                    resourceDetail.btnFavorite.Uid = "0";
                 }
                 // Column "1" gets no price request: it shows Play, plus Download unless
                 // installation is finished, and never Buy.
@@ -182,7 +182,7 @@ namespace CALVIVO.View
                 resourceDetail.ResourceItem.DownloadStatusChanged += new ResourceItem.DownloadStatusChangedEventHandler(resourceDetail.ResourceItem_DownloadStatusChanged);
                 // Cover and gallery images download on a background thread; every UI change from
                 // it must go through Dispatcher.Invoke.
-                Thread theard = new Thread(new ThreadStart(() => 
+                Thread thread = new Thread(new ThreadStart(() => 
                     {
                         if (new WebDownloadHelper().DownloadFileToWebUrl(picUrl, strImagePath, false, webResource.resourceId, true))
                         {
@@ -212,8 +212,8 @@ namespace CALVIVO.View
                                         // Redraws only when the image just fetched is the one on
                                         // screen, so that it replaces whatever the earlier
                                         // selection could not load from the cache.
-                                        if(resourceDetail.lstResouceImages.SelectedIndex == webResource.imageList.Count - lstCount)
-                                            resourceDetail.lstResouceImages_SelectionChanged(null, null); 
+                                        if(resourceDetail.lstResourceImages.SelectedIndex == webResource.imageList.Count - lstCount)
+                                            resourceDetail.lstResourceImages_SelectionChanged(null, null); 
                                     }));
                                 }
                                 // lstCount drops whether or not the download succeeds, so an
@@ -228,8 +228,8 @@ namespace CALVIVO.View
                     })) { IsBackground = true };
                 // The thread is set to single-threaded apartment before Start, because the
                 // apartment state cannot be changed once the thread runs.
-                theard.SetApartmentState(ApartmentState.STA);
-                theard.Start();
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
                 resourceDetail.timer.Start();
             }
         }
@@ -275,7 +275,7 @@ namespace CALVIVO.View
             this.LastImage = null;
             this.selectedImgIndex = 0;
             this.timer.Stop();
-            lstResouceImages.Items.Clear();
+            lstResourceImages.Items.Clear();
             // Both gallery borders are thrown away and rebuilt, so that animations still running
             // on the old ones cannot affect the new resource.
             gdResourceImages.Children.Clear();
@@ -300,13 +300,13 @@ namespace CALVIVO.View
             this.txtCategories.Text = string.Empty;
 
             lblTitleText.Uid = "1";
-            btnFavorate.Uid = "0";
+            btnFavorite.Uid = "0";
             btnDownload.Uid = "0";
             btnDownload.Visibility = Visibility.Hidden;
-            CircularProgressBar downloadProcess = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
-            if (null != downloadProcess)
+            CircularProgressBar downloadProgress = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
+            if (null != downloadProgress)
             {
-                downloadProcess.Percentage = 0;
+                downloadProgress.Percentage = 0;
             }
             btnBuy.Uid = "7";
             btnBuy.Visibility = Visibility.Visible;
@@ -353,16 +353,16 @@ namespace CALVIVO.View
             if (!string.IsNullOrEmpty(collectId) && collectId != "0")
             {
                 DataValue.isCollection = collectId;
-                btnFavorate.Uid = "1";
+                btnFavorite.Uid = "1";
             }
             else
             {
-                btnFavorate.Uid = "0";
+                btnFavorite.Uid = "0";
             }
 
             if (null != ResourceView.instance)
             {
-                ResourceView_Favorite.instance.ReloadFavoriteLsit();
+                ResourceView_Favorite.instance.ReloadFavoriteList();
             }
         }
 
@@ -587,20 +587,20 @@ namespace CALVIVO.View
             selectedImgIndex++;
             // Wraps to 0 after the last image. With an empty list, Count is 0 and the index keeps
             // rising, so selection stays unset.
-            if (selectedImgIndex == lstResouceImages.Items.Count)
+            if (selectedImgIndex == lstResourceImages.Items.Count)
             {
                 selectedImgIndex = 0;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
         #endregion
 
         #region 轮播图
-        private void lstResouceImages_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void lstResourceImages_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (lstResouceImages.SelectedIndex != -1)
+            if (lstResourceImages.SelectedIndex != -1)
             {
-                selectedImgIndex = lstResouceImages.SelectedIndex;
+                selectedImgIndex = lstResourceImages.SelectedIndex;
                 //切换图片动画
                 DoubleAnimation daH = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1.5)));
                 DoubleAnimation daS = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1.5)));
@@ -611,31 +611,31 @@ namespace CALVIVO.View
                     if (bdResourceImage.Opacity == 0)
                     {
                         bdResourceImage1.Background = LastImage;
-                        bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                        bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                         bdResourceImage1.BeginAnimation(OpacityProperty, daH);
                         bdResourceImage.BeginAnimation(OpacityProperty, daS);
                     }
                     else
                     {
                         bdResourceImage.Background = LastImage;
-                        bdResourceImage1.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                        bdResourceImage1.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                         bdResourceImage.BeginAnimation(OpacityProperty, daH);
                         bdResourceImage1.BeginAnimation(OpacityProperty, daS);
                     }
                     // LastImage holds the image now shown, which the next switch fades out.
-                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))),true);
+                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))),true);
                 }
                 else
                 {
-                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))), true);
-                    bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResouceImages.SelectedItem))), true);
+                    LastImage = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))), true);
+                    bdResourceImage.Background = ImageHelper.instance.GetResourceBackground(string.Format("{0}\\{1}\\{2}", Session.CachePath, this.DataValue.resourceId, System.IO.Path.GetFileName(Convert.ToString(lstResourceImages.SelectedItem))), true);
                 }
             }
             else
             {
                 // An empty selection is turned back into the last shown index, so the gallery
                 // always keeps one dot selected.
-                lstResouceImages.SelectedIndex = selectedImgIndex;
+                lstResourceImages.SelectedIndex = selectedImgIndex;
             }
         }
         #endregion
@@ -652,13 +652,13 @@ namespace CALVIVO.View
             // Going left from the first image wraps to the last.
             if (selectedImgIndex == 0)
             {
-                selectedImgIndex = lstResouceImages.Items.Count - 1;
+                selectedImgIndex = lstResourceImages.Items.Count - 1;
             }
             else
             {
                 selectedImgIndex--;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
 
         /// <summary>
@@ -669,7 +669,7 @@ namespace CALVIVO.View
             this.timer.Stop();
             this.timer.Start();
             // Going right from the last image wraps to the first.
-            if (selectedImgIndex == lstResouceImages.Items.Count - 1)
+            if (selectedImgIndex == lstResourceImages.Items.Count - 1)
             {
                 selectedImgIndex = 0;
             }
@@ -677,7 +677,7 @@ namespace CALVIVO.View
             {
                 selectedImgIndex++;
             }
-            lstResouceImages.SelectedIndex = selectedImgIndex;
+            lstResourceImages.SelectedIndex = selectedImgIndex;
         }
 
         private void btnDownload_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -777,7 +777,7 @@ namespace CALVIVO.View
                 case CALVIVO.Common.ResourceStatu.DownloadFinished:
                     // The progress ring lives inside the button template, so it is found by name;
                     // it is null until the template is applied.
-                    CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+                    CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
                     if (progressBar != null)
                     {
                         progressBar.Percentage = 0;
@@ -842,7 +842,7 @@ namespace CALVIVO.View
             }
             // Download and unzip progress share one ring; the value is passed through unchanged
             // from the event.
-            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
             if (null != progressBar)
             {
                 progressBar.Percentage = e.Progress;
@@ -855,7 +855,7 @@ namespace CALVIVO.View
             {
                 return;
             }
-            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProcess", btnDownload) as CircularProgressBar;
+            CircularProgressBar progressBar = btnDownload.Template.FindName("downloadProgress", btnDownload) as CircularProgressBar;
             if (null != progressBar)
             {
                 progressBar.Percentage = e.UnZipProgress;
@@ -890,18 +890,18 @@ namespace CALVIVO.View
         /// <summary>
         /// 收藏按钮
         /// </summary>
-        private void btnFavorate_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void btnFavorite_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Uid "1" means already favourited: removal sends the stored collection id. Uid "0"
             // adds a favourite by column and resource.
-            if (btnFavorate.Uid == "1")
+            if (btnFavorite.Uid == "1")
             {
                 if (null != DataValue)
                 {
                     DataInterface.instance.Remove_Favorate(DataValue.isCollection);
                 }
             }
-            else if (btnFavorate.Uid == "0")
+            else if (btnFavorite.Uid == "0")
             {
                 if (null != DataValue)
                 {

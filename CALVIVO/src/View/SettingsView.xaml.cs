@@ -52,12 +52,11 @@ namespace CALVIVO.View
             chkAutoRun.IsChecked = (CultureInfo.InvariantCulture.CompareInfo.Compare(autoRun, assemblyAddress, CompareOptions.IgnoreCase) == 0);
 
             chkIsAutoLogin.IsChecked = Session.IsAutoLogin;
-            chkTomost.IsChecked = Session.IsMainWindowTopmost;
+            chkTopmost.IsChecked = Session.IsMainWindowTopmost;
 
-            bool isCloseMainWindow = Session.IsCloseMainWindow;
             // Setting IsChecked here fires the Checked handlers, which write the same value back
             // to config. The write is redundant but harmless.
-            if (isCloseMainWindow)
+            if (Session.IsCloseMainWindow)
             {
                 rbExit.IsChecked = true;
             }
@@ -66,8 +65,7 @@ namespace CALVIVO.View
                 rbHideWindow.IsChecked = true;
             }
 
-            bool isAutoInstallUpdate = Session.IsAutoInstallUpdate;
-            if (isAutoInstallUpdate)
+            if (Session.IsAutoInstallUpdate)
             {
                 rbAutoUpdate.IsChecked = true;
 
@@ -97,14 +95,14 @@ namespace CALVIVO.View
             // before the real match is applied.
             cmbLanguage.SelectedIndex = 0;
 
-            var currLStr= lstLanguage.Where(item => {
+            var lstMatchedLanguage= lstLanguage.Where(item => {
                 if (CultureInfo.InvariantCulture.CompareInfo.Compare(item.LanguageType, strLanguage, CompareOptions.IgnoreCase) == 0) { return true; }
 
                 return false;
             }).ToList();
                 // When a match exists, this second selection overwrites the fallback written just
                 // above, so config ends on the stored language.
-                if (currLStr.Count> 0) { cmbLanguage.SelectedItem = currLStr[0]; }
+                if (lstMatchedLanguage.Count> 0) { cmbLanguage.SelectedItem = lstMatchedLanguage[0]; }
 
         }
 
@@ -180,7 +178,7 @@ namespace CALVIVO.View
         }
 
 
-        private void chkToMust_Checked(object sender, RoutedEventArgs e)
+        private void chkTopmost_Checked(object sender, RoutedEventArgs e)
         {
             Session.IsMainWindowTopmost = true;
             Configure.WriteConfigData("IsMainWindowTopmost", "true");
@@ -193,7 +191,7 @@ namespace CALVIVO.View
 
         }
 
-        private void chkToMust_Unchecked(object sender, RoutedEventArgs e)
+        private void chkTopmost_Unchecked(object sender, RoutedEventArgs e)
         {
             Session.IsMainWindowTopmost = false;
             Configure.WriteConfigData("IsMainWindowTopmost", "false");
@@ -300,15 +298,15 @@ namespace CALVIVO.View
 
         private void cmbLanguage_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
-            var tempCmbLanguage = this.cmbLanguage.SelectedItem as Language;
+            var selectedLanguage = this.cmbLanguage.SelectedItem as Language;
             // SelectedItem is null when the list is cleared or reset, so nothing is saved then.
-            if (tempCmbLanguage != null)
+            if (selectedLanguage != null)
             {
-                Configure.WriteConfigData("Language", tempCmbLanguage.LanguageType);
+                Configure.WriteConfigData("Language", selectedLanguage.LanguageType);
                 // Packs are loaded before Session.Language changes, so readers of Session.Language
                 // find packs for that language already loaded.
-                Program.LoadLanguagePacks(tempCmbLanguage.LanguageType);
-                Session.Language = tempCmbLanguage.LanguageType;
+                Program.LoadLanguagePacks(selectedLanguage.LanguageType);
+                Session.Language = selectedLanguage.LanguageType;
             }
         }
 
