@@ -10,7 +10,7 @@ namespace CALVIVO.Common
     /// Stores settings as key/value lines under one section of a profile file in the user's
     /// Documents folder.
     /// </summary>
-    public class Configure1
+    public class IniConfigure
     {
         private static string iniFilePath =
                         String.Format("{0}\\evdeBex\\UserData\\{1}", Environment.GetFolderPath(Environment.SpecialFolder.Personal), "CALVIVO.cfg");
