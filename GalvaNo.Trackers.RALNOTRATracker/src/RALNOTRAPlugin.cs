@@ -23,7 +23,7 @@ namespace GalvaNo.Trackers.RALNOTRATracker
             try
             {
                 this.Name = "RALNOTRA";
-                this.Content = new Trackers.RALNOTRATracker.RALNOTRATracker();
+                this.Content = new RALNOTRATracker();
                 this.Panel = null;
             }
             catch(Exception ex)

@@ -68,7 +68,7 @@ namespace GalvaNo.Trackers.RALNOTRATracker
             {
                 float[] pInputs = new float[1];
 
-                pInputs[0] = (float)(1);
+                pInputs[0] = 1;
 
                 // The caller allocates the four output floats, and the native call fills them.
                 float[] quat = new float[4];
